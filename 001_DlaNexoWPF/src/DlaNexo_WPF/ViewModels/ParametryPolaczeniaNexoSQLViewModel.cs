@@ -198,6 +198,8 @@ namespace DlaNexo_WPF.ViewModels
         }
         private void Dialog(object obj)
         {
+            Window win = obj as Window;
+            win.DialogResult = true;
         }
 
         /// <summary>
