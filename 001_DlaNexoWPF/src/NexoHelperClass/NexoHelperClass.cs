@@ -1,7 +1,17 @@
 using System.Data.SqlClient;
+using System.Linq;
+using InsERT.Moria.ModelDanych;
+using InsERT.Moria.Narzedzia.PolaWlasne2.Zaawansowane;
 
 namespace NexoHelperClass.Core
 {
+    public enum NexoRozpoznajKontrahentaPo
+    {
+        Symbol,
+        Nazwa,
+        NIP
+    }
+
     /// <summary>
     /// Pomocnik programu nad Sferą: jedna uruchomiona sesja na raz.
     /// </summary>
@@ -57,6 +67,20 @@ namespace NexoHelperClass.Core
         public static bool ZalogujOperatoraSfery(string login, string haslo)
         {
             return Sfera.ZalogujOperatora(login, haslo);
+        }
+
+        /// <summary>
+        /// Podmiot, którego symbol, nazwa lub NIP jest równy tekstowi; null, gdy takiego nie ma.
+        /// </summary>
+        public static Podmiot Kontrahent_Szukaj(string tekst, NexoRozpoznajKontrahentaPo po)
+        {
+            return Sfera.PodajObiektTypu<InsERT.Moria.Klienci.IPodmioty>().Dane.Wszystkie().ToList()
+                .FirstOrDefault(p => (po == NexoRozpoznajKontrahentaPo.Symbol ? p.Symbol : po == NexoRozpoznajKontrahentaPo.Nazwa ? p.Nazwa : p.NIP) == tekst);
+        }
+
+        public static AccessorPolWlasnych AccessorPolWlasnychAsortyment(Asortyment asortyment)
+        {
+            return new AccessorPolWlasnych(Sfera, asortyment);
         }
     }
 }
