@@ -15,7 +15,8 @@ namespace velleNex.Tests
         {
             var zasoby = new[]
             {
-                new ResourceManager("DlaNexo_WPF.Properties.Resources", typeof(DlaNexo_WPF.Wspolne.ObservableDictonary<,>).Assembly)
+                new ResourceManager("DlaNexo_WPF.Properties.Resources", typeof(DlaNexo_WPF.Wspolne.ObservableDictonary<,>).Assembly),
+                new ResourceManager("velleNex.Properties.Resources", typeof(velleNex.Models.ParametryClass).Assembly)
             };
             foreach (var rm in zasoby)
                 foreach (DictionaryEntry wpis in rm.GetResourceSet(CultureInfo.InvariantCulture, true, true))

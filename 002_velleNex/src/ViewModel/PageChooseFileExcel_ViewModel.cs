@@ -1,6 +1,6 @@
 using velleNex.Commands;
 using velleNex.Models;
-using velleNex.Pomocne;
+using Pomocne;
 using velleNex.Properties;
 using velleNex.Views;
 using Newtonsoft.Json;

@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Input;
 using velleNex.Commands;
 using velleNex.Models;
-using velleNex.Pomocne;
+using Pomocne;
 using velleNex.Views;
 using Telerik.Windows.Controls;
 

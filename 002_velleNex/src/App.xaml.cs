@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace velleNex
+{
+    public partial class App : Application
+    {
+    }
+}
