@@ -37,6 +37,8 @@ namespace velleNex.ViewModel
             radMenuKupLicencje = new RelayCommand(RadMenuKupLicencje);
             radMenuUstawienia = new RelayCommand(RadMenuUstawienia);
             radMenuAbout = new RelayCommand(RadMenuAbout);
+            radMenuPolaczenie = new RelayCommand(RadMenuPolaczenie);
+            radMenuPolacz = new RelayCommand(o => Task.Run(() => ZalogujDoSfery()));
 
             lblMenuStatus = Settings.Default.StatusLicencji;
             CzyDemo = Settings.Default.CzyDemo;
@@ -144,12 +146,12 @@ namespace velleNex.ViewModel
                 // is saved.
                 if (sConStr.Length > 1)
                 {
-                    string sNIP = Nexo.DajNIP(sSqlConn);
+                    string sNIP = Nexo.DajNIP(Settings.Default.sSqlConn);
                     string sprg = Settings.Default.Nazwa;
                     string sver = Settings.Default.Wersja;
-                    string sFirma = Nexo.DajNazwe(sSqlConn);
+                    string sFirma = Nexo.DajNazwe(Settings.Default.sSqlConn);
                     Licencja lic = new Licencja(sNIP, sprg, sver);
-                    lic.WczytajDaneLicencjiDB(sSqlConn);
+                    lic.WczytajDaneLicencjiDB(Settings.Default.sSqlConn);
                     DlaNexo_WPF.Views.LicencjaDla licencja = new DlaNexo_WPF.Views.LicencjaDla();
                     licencja.NrLicencji = lic.DajNrLicencji;
                     licencja.Program = sprg;
@@ -166,11 +168,11 @@ namespace velleNex.ViewModel
                     // what the dialog returned.
                     if (licencja != null && licencja.Licencja != null && licencja.Licencja.Length > 0)
                     {
-                        lic.ZapiszLicencjeDB(sSqlConn, sprg, sver, licencja.CzyDemo, licencja.Licencja, licencja.DataWaznosci, licencja.IleStanowisk, licencja.NrLicencji, licencja.DaneDystrybutora, 4);
+                        lic.ZapiszLicencjeDB(Settings.Default.sSqlConn, sprg, sver, licencja.CzyDemo, licencja.Licencja, licencja.DataWaznosci, licencja.IleStanowisk, licencja.NrLicencji, licencja.DaneDystrybutora, 4);
                     }
 
                     // A licence that ends today still counts as valid (>=).
-                    if (lic.WczytajDaneLicencjiDB(sSqlConn) && lic.DataWaznosci >= DateTime.Today)
+                    if (lic.WczytajDaneLicencjiDB(Settings.Default.sSqlConn) && lic.DataWaznosci >= DateTime.Today)
                     {
                         Settings.Default.StatusLicencji = lic.CzyDemo ? "Licencja Demo ważna do: " + lic.DataWaznosci.ToShortDateString() : "Licencja ważna do: " + lic.DataWaznosci.ToShortDateString();
                         Settings.Default.CzyDemo = lic.CzyDemo;
@@ -269,6 +271,28 @@ namespace velleNex.ViewModel
                 ListaTheme = rms.Where(x => x.Header as string != "Crystal").ToList<RadMenuItem>();
             }
             catch { }
+        }
+        private void RadMenuPolaczenie(object obj)
+        {
+            try
+            {
+                ParametryPolaczeniaNexo okno = new ParametryPolaczeniaNexo(Settings.Default.sConnS, Settings.Default.sUser);
+                okno.Owner = Application.Current.MainWindow;
+                if (okno.ShowDialog() == true)
+                {
+                    Settings.Default.sConnS = okno.get_Connection;
+                    Settings.Default.sUser = okno.get_User;
+                    Settings.Default.Save();
+                    sConStr = Szyfrowanie.Deszyfrujv2(Settings.Default.sConnS);
+                    sUser = Szyfrowanie.Deszyfrujv2(Settings.Default.sUser);
+                    Settings.Default.sSqlConn = new SqlConnection(sConStr);
+                    if (!string.IsNullOrEmpty(sConStr)) SprawdzLicencje();
+                }
+            }
+            catch (Exception ex)
+            {
+                RadWindow.Alert(new DialogParameters { Header = "Połączenie", Content = ex.Message });
+            }
         }
         private void RadMenuUstawienia(object obj)
         {
@@ -413,7 +437,7 @@ namespace velleNex.ViewModel
                             NexoHelperClass.Core.NexoHelperClass.ZalogujOperatoraSfery(operatorSfery, UserNSfera[2]);
                             status = false;
                             Thread.Sleep(1000);
-                            lblStatus = "Połączono do bazy: " + linStringConn[2].Split('=')[1] + " | Zalogowano użytkownika: " + UserNSfera[1];
+                            lblStatus = "Połączono do bazy: " + new SqlConnectionStringBuilder(sConStr).InitialCatalog + " | Zalogowano użytkownika: " + UserNSfera[1];
                             return true;
                         }
                     }
