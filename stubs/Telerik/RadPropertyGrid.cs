@@ -41,13 +41,7 @@ namespace Telerik.Windows.Controls
                     }
                     else
                     {
-                        var wartosc = pd.GetValue(Item);
-                        if (wartosc == null && pd.PropertyType.GetConstructor(Type.EmptyTypes) != null)
-                        {
-                            wartosc = Activator.CreateInstance(pd.PropertyType);
-                            pd.SetValue(Item, wartosc);
-                        }
-                        panel.Children.Add(new RadPropertyGrid { Item = wartosc, Margin = new Thickness(16, 0, 0, 0) });
+                        panel.Children.Add(new RadPropertyGrid { Item = pd.GetValue(Item), Margin = new Thickness(16, 0, 0, 0) });
                     }
                 }
             }
