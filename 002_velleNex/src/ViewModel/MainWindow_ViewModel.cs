@@ -47,6 +47,7 @@ namespace velleNex.ViewModel
 
             PrzyciskPolacz = "Połącz";
             styleManagerTheme = Settings.Default.Thema;
+            StyleManager.ApplicationTheme = styleManagerTheme;
             // Must come after the commands are created, because every theme menu item takes
             // radMenuTheme as its command.
             ZaladujTheme();
@@ -276,6 +277,7 @@ namespace velleNex.ViewModel
         {
             try
             {
+                string staryConStr = sConStr, staryUser = sUser;
                 ParametryPolaczeniaNexo okno = new ParametryPolaczeniaNexo(Settings.Default.sConnS, Settings.Default.sUser);
                 okno.Owner = Application.Current.MainWindow;
                 if (okno.ShowDialog() == true)
@@ -286,6 +288,12 @@ namespace velleNex.ViewModel
                     sConStr = Szyfrowanie.Deszyfrujv2(Settings.Default.sConnS);
                     sUser = Szyfrowanie.Deszyfrujv2(Settings.Default.sUser);
                     Settings.Default.sSqlConn = new SqlConnection(sConStr);
+                    // A changed connection ends the running session, so Połącz connects to the new one.
+                    if (sConStr != staryConStr || sUser != staryUser)
+                    {
+                        NexoHelperClass.Core.NexoHelperClass.ZakonczSfere();
+                        lblStatus = "Brak połączenia ze Sferą";
+                    }
                     if (!string.IsNullOrEmpty(sConStr)) SprawdzLicencje();
                 }
             }
@@ -309,13 +317,13 @@ namespace velleNex.ViewModel
             try
             {
                 string NIP = Nexo.DajNIP(Settings.Default.sSqlConn);
-                // Unlike the other licence reads, the program name passed here includes the
+                // The licence is stored under the program name alone; the window shows it with the
                 // version.
                 string sprg = Settings.Default.Nazwa + " ver " + Settings.Default.Wersja;
                 string sver = Settings.Default.Wersja;
                 string sFirma = Nexo.DajNazwe(Settings.Default.sSqlConn);
 
-                Licencja lic = new Licencja(NIP, sprg, sver);
+                Licencja lic = new Licencja(NIP, Settings.Default.Nazwa, sver);
                 // The window appears only when licence data could be read; otherwise the command
                 // does nothing.
                 if (lic.WczytajDaneLicencjiDB(Settings.Default.sSqlConn))
@@ -434,11 +442,16 @@ namespace velleNex.ViewModel
                             status = true;
                             Task.Run(() => UstawStatusPlywajacy("Połączono z bazą danych/ Łączenie ze Sferą "));
                             string operatorSfery = Nexo.DajLoginDla(Convert.ToInt32(UserNSfera[0]), sConStr);
-                            NexoHelperClass.Core.NexoHelperClass.ZalogujOperatoraSfery(operatorSfery, UserNSfera[2]);
+                            bool zalogowany = NexoHelperClass.Core.NexoHelperClass.ZalogujOperatoraSfery(operatorSfery, UserNSfera[2]);
                             status = false;
                             Thread.Sleep(1000);
-                            lblStatus = "Połączono do bazy: " + new SqlConnectionStringBuilder(sConStr).InitialCatalog + " | Zalogowano użytkownika: " + UserNSfera[1];
-                            return true;
+                            if (zalogowany)
+                            {
+                                lblStatus = "Połączono do bazy: " + new SqlConnectionStringBuilder(sConStr).InitialCatalog + " | Zalogowano użytkownika: " + UserNSfera[1];
+                                return true;
+                            }
+                            // The host refused the operator: the session is not kept, so Połącz tries again.
+                            NexoHelperClass.Core.NexoHelperClass.ZakonczSfere();
                         }
                     }
                     else
@@ -447,8 +460,8 @@ namespace velleNex.ViewModel
                         return true;
                     }
                 }
-                // Reached when the connection string or user is empty, or when Sfera did not
-                // start.
+                // Reached when the connection string or user is empty, when Sfera did not
+                // start, or when the host refused the operator.
                 lblStatus = "Brak połączenia ze Sferą";
             }
             catch (Exception)
