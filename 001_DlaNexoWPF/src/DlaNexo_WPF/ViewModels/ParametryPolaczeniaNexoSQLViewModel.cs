@@ -212,8 +212,6 @@ namespace DlaNexo_WPF.ViewModels
             {
                 try
                 {
-                    SerwerSql = sConnString;
-
                     // While this flag is set, LoadDatabase returns at once, so nothing can clear
                     // BazyDanych while the Initial Catalog entry is being added below.
                     bLadowanie = true;
@@ -263,6 +261,7 @@ namespace DlaNexo_WPF.ViewModels
                         if (entry.IndexOf("Data Source", 0) > -1) //Serwer
                         {
                             Serwery.Add(entry.Substring(entry.IndexOf("=", 0) + 1));
+                            SerwerSql = entry.Substring(entry.IndexOf("=", 0) + 1);
                         }
                     }
                 }

@@ -373,6 +373,7 @@ namespace DlaNexo_WPF.ViewModels
                     else if (keyValue.IndexOf("Data Source", 0) > -1)
                     {
                         Serwery.Add(keyValue.Substring(keyValue.IndexOf("=") + 1));
+                        SerwerSql = keyValue.Substring(keyValue.IndexOf("=") + 1);
                     }
                 }
             }
@@ -423,7 +424,7 @@ namespace DlaNexo_WPF.ViewModels
 
                     // First throws when no entry has this ID. The catch then keeps the assignments
                     // made above.
-                    WybranyIndeksUzytkownika = Uzytkownicy.IndexOf(Uzytkownicy.First(x => x.ID == Convert.ToInt32(values[0])));
+                    WybranyIndeksUzytkownika = Uzytkownicy.IndexOf(WybranyUser = Uzytkownicy.First(x => x.ID == Convert.ToInt32(values[0])));
 
                 }
                 else

@@ -46,11 +46,14 @@ namespace DlaNexo_WPF.Views
         private void AutomatycznyLogin_Click(object sender, RoutedEventArgs e)
         {
             vm.AutomatycznyLoginUstawCzyAktywny();
+            radUzytkownicy.IsEnabled = vm.NazwaUseraCzyAktywna;
         }
 
         private void Podmiot_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            vm.LoadUsers(ref radUzytkownicy);
+            // While the window opens, a saved operator stays chosen; a database the user picks
+            // reloads the operators.
+            if (IsLoaded || !vm.AutomatycznyLogin) vm.LoadUsers(ref radUzytkownicy);
         }
 
         private void PobierzDLL_Click(object sender, RoutedEventArgs e)
