@@ -19,7 +19,7 @@ namespace DlaNexo_WPF.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool CzyAutomatyczneLogowanie
         {
             get { return ((bool)(this["CzyAutomatyczneLogowanie"])); }

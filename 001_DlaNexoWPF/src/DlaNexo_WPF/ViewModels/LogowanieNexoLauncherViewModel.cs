@@ -31,7 +31,7 @@ namespace DlaNexo_WPF.ViewModels
         /// last attempted ID even when the login fails.
         /// </summary>
         public static string SharedIdUsera { get; set; }
-        private bool _CzyPamietacHaslo;
+        private bool _CzyPamietacHaslo = Settings.Default.CzyPamietacHaslo;
         private string _busy;
 
         public LogowanieNexoLauncherViewModel()
@@ -61,7 +61,7 @@ namespace DlaNexo_WPF.ViewModels
 
         /// <summary>
         /// Runs only when both the remember-password and auto-login settings are on. The operator
-        /// is rebuilt from settings alone, not looked up in listaUzytkownikow.
+        /// is the one in listaUzytkownikow with the saved ID.
         /// </summary>
         public void AutomatyczneLogowanie()
         {
@@ -69,10 +69,7 @@ namespace DlaNexo_WPF.ViewModels
             {
                 if ((Settings.Default.WybranyUzytkownik != string.Empty) && (Szyfrowanie.Deszyfrujv2(Settings.Default.Haslo) != string.Empty))
                 {
-                    MyUserComboBoxList lista = new MyUserComboBoxList();
-                    lista.Name = Settings.Default.WybranyUzytkownik;
-                    lista.ID = Settings.Default.WybranyUzytkownikId;
-                    this.wybranyUzytkownik = lista;
+                    this.wybranyUzytkownik = listaUzytkownikow?.FirstOrDefault(x => x.ID == Settings.Default.WybranyUzytkownikId);
                     this.passwordString = Szyfrowanie.Deszyfrujv2( Settings.Default.Haslo );
                     this.btnZaloguj.Execute(null);
                 }

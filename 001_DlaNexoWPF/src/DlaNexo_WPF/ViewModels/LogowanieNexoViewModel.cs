@@ -14,8 +14,8 @@ using System.Windows.Input;
 namespace DlaNexo_WPF.ViewModels
 {
     /// <summary>
-    /// View model for the login dialog. The parameterised constructors show the window modally
-    /// themselves.
+    /// View model for the login dialog. The parameterised constructors make themselves the window's
+    /// DataContext and show it modally when a login is needed.
     /// </summary>
     public class LogowanieNexoViewModel : INotifyPropertyChanged
     {
@@ -62,13 +62,8 @@ namespace DlaNexo_WPF.ViewModels
 
 
             window.Owner = Application.Current.MainWindow;
-            // ShowDialog blocks until the window closes, so the lines after it run only once the
-            // dialog is gone.
-            window.ShowDialog();
-
-
-            window.Visibility = System.Windows.Visibility.Visible;
             LoginCommand = new RelayCommand(Login); // Przypnij komendę do wiązania                         
+            window.DataContext = this;
             LoginSParemetry(sParametryLogowania, conn, ref window);
         }
 
@@ -81,11 +76,11 @@ namespace DlaNexo_WPF.ViewModels
             Uzytkownicy = new ObservableCollection<Pomocne.MyUserComboBoxList>();
 
             window.Owner = Application.Current.MainWindow;
-            window.ShowDialog();
 
 
             window.Visibility = System.Windows.Visibility.Hidden;
             LoginCommand = new RelayCommand(Login); // Przypnij komendę do wiązania                         
+            window.DataContext = this;
             LoginIdUser(idUsera, conn, window);
         }
 
@@ -136,7 +131,7 @@ namespace DlaNexo_WPF.ViewModels
 
             this.ZasilUserow(idUsera);
 
-            window.Visibility = System.Windows.Visibility.Visible;
+            window.ShowDialog();
 
         }
 
@@ -162,17 +157,15 @@ namespace DlaNexo_WPF.ViewModels
                 var user = split[1];
                 var psw = split[2];
 
-                // Saved credentials that pass close the window with DialogResult true and no user
+                // Saved credentials that pass close the window before it is shown, with no user
                 // input.
                 if (SprawdzLogin(this.id_usera, psw ))
                 {
-                    win.DialogResult = true;
                     win.Close();
                 }
                 else
                 {
                     this.ZasilUserow(this.id_usera);
-                    win.Visibility = System.Windows.Visibility.Visible;
                     win.Owner = Application.Current.MainWindow;
                     win.ShowDialog();
                 }
@@ -304,7 +297,6 @@ namespace DlaNexo_WPF.ViewModels
             try
             {
                 this.DodajUzytkownika(this._myConn, strSql, "idUser", "NazwaUser");
-                this.Uzytkownicy.Add(new Pomocne.MyUserComboBoxList() { ID = this.id_usera, Name = strSql });
                 if (idUsera > 0)
                     this.WybranyIndeksUzytkownika = this.Uzytkownicy.IndexOf(this.Uzytkownicy.Where(x => x.ID == idUsera).First());
                 else
