@@ -129,12 +129,10 @@ namespace InsERT.Moria.ModelDanych
 
     public class RodzajAsortymentu : Encja
     {
-        public string Nazwa { get; set; }
     }
 
     public class StawkaVat : Encja
     {
-        public string Symbol { get; set; }
     }
 
     public class Cennik : Encja

@@ -11,18 +11,28 @@ namespace InsERT.Moria.Asortymenty
     public class IAsortymenty : Rejestr<IAsortyment, Asortyment>
     {
         private readonly CennikiICeny.ICenniki cenniki;
+        private readonly IJednostkiMiar jednostki;
 
-        internal IAsortymenty(IEnumerable<Asortyment> dane, CennikiICeny.ICenniki cenniki) : base(a => a.Symbol, dane)
+        internal IAsortymenty(IEnumerable<Asortyment> dane, CennikiICeny.ICenniki cenniki, IJednostkiMiar jednostki)
+            : base(a => a.Symbol, dane.Select(a => Uzupelnij(a, cenniki, jednostki)))
         {
             this.cenniki = cenniki;
+            this.jednostki = jednostki;
         }
 
-        // nowy asortyment ma pozycję w każdym cenniku
         protected override Asortyment NoweDane()
         {
-            var asortyment = new Asortyment();
+            return Uzupelnij(new Asortyment(), cenniki, jednostki);
+        }
+
+        // każdy asortyment ma podstawową jednostkę miary (pierwszą z rejestru) i pozycję w każdym cenniku
+        private static Asortyment Uzupelnij(Asortyment asortyment, CennikiICeny.ICenniki cenniki, IJednostkiMiar jednostki)
+        {
             foreach (Cennik cennik in cenniki.Dane.Wszystkie())
                 asortyment.PozycjeCennika.Add(new PozycjaCennika { Cennik = cennik });
+            JednostkaMiary jednostka = jednostki.Dane.Wszystkie().FirstOrDefault();
+            if (jednostka != null)
+                new IJednostkiMiaryAsortymentu { asortyment = asortyment }.UstawPodstawowaJednostkeMiary(jednostka);
             return asortyment;
         }
     }
@@ -74,8 +84,10 @@ namespace InsERT.Moria.Asortymenty
             return asortyment.PodstawowaJednostkaMiaryAsortymentu;
         }
 
+        // nowa podstawowa jednostka zastępuje dotychczasową
         public JednostkaMiaryAsortymentu UstawPodstawowaJednostkeMiary(JednostkaMiary jednostka)
         {
+            asortyment.JednostkiMiar.Remove(asortyment.PodstawowaJednostkaMiaryAsortymentu);
             asortyment.PodstawowaJednostkaMiaryAsortymentu = Dodaj(jednostka, 1);
             return asortyment.PodstawowaJednostkaMiaryAsortymentu;
         }
@@ -175,10 +187,10 @@ namespace InsERT.Moria.Asortymenty
 
     public class RodzajeAsortymentuDomyslne
     {
-        public RodzajAsortymentu Towar { get; } = new RodzajAsortymentu { Id = 1, Nazwa = "Towar" };
-        public RodzajAsortymentu Usluga { get; } = new RodzajAsortymentu { Id = 2, Nazwa = "Usługa" };
-        public RodzajAsortymentu Komplet { get; } = new RodzajAsortymentu { Id = 3, Nazwa = "Komplet" };
-        public RodzajAsortymentu Opakowanie { get; } = new RodzajAsortymentu { Id = 4, Nazwa = "Opakowanie" };
+        public RodzajAsortymentu Towar { get; } = new RodzajAsortymentu { Id = 1 };
+        public RodzajAsortymentu Usluga { get; } = new RodzajAsortymentu { Id = 2 };
+        public RodzajAsortymentu Komplet { get; } = new RodzajAsortymentu { Id = 3 };
+        public RodzajAsortymentu Opakowanie { get; } = new RodzajAsortymentu { Id = 4 };
     }
 }
 
@@ -210,11 +222,11 @@ namespace InsERT.Moria.Slowniki
 
     public class StawkiVatDomyslne
     {
-        public StawkaVat Stawka23 { get; } = new StawkaVat { Id = 1, Symbol = "23" };
-        public StawkaVat Stawka8 { get; } = new StawkaVat { Id = 2, Symbol = "8" };
-        public StawkaVat Stawka5 { get; } = new StawkaVat { Id = 3, Symbol = "5" };
-        public StawkaVat Stawka0 { get; } = new StawkaVat { Id = 4, Symbol = "0" };
-        public StawkaVat StawkaZW { get; } = new StawkaVat { Id = 5, Symbol = "zw" };
+        public StawkaVat Stawka23 { get; } = new StawkaVat { Id = 1 };
+        public StawkaVat Stawka8 { get; } = new StawkaVat { Id = 2 };
+        public StawkaVat Stawka5 { get; } = new StawkaVat { Id = 3 };
+        public StawkaVat Stawka0 { get; } = new StawkaVat { Id = 4 };
+        public StawkaVat StawkaZW { get; } = new StawkaVat { Id = 5 };
     }
 }
 

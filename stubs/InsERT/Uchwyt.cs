@@ -30,8 +30,9 @@ namespace InsERT.Moria.Sfera
             var cenniki = new ICenniki(Wczytaj("Cennik", e => new Cennik { Tytul = (string)e.Attribute("tytul") }));
             Zarejestruj(cenniki);
             Zarejestruj(new IPozycjeCennika());
-            Zarejestruj(new IAsortymenty(Wczytaj("Asortyment", e => new Asortyment { Symbol = (string)e.Attribute("symbol"), Nazwa = (string)e.Attribute("nazwa") }), cenniki));
-            Zarejestruj(new IJednostkiMiar(Wczytaj("JednostkaMiary", e => new JednostkaMiary { Symbol = (string)e.Attribute("symbol"), Nazwa = (string)e.Attribute("nazwa") })));
+            var jednostki = new IJednostkiMiar(Wczytaj("JednostkaMiary", e => new JednostkaMiary { Symbol = (string)e.Attribute("symbol"), Nazwa = (string)e.Attribute("nazwa") }));
+            Zarejestruj(jednostki);
+            Zarejestruj(new IAsortymenty(Wczytaj("Asortyment", e => new Asortyment { Symbol = (string)e.Attribute("symbol"), Nazwa = (string)e.Attribute("nazwa") }), cenniki, jednostki));
             Zarejestruj(new IGrupyAsortymentu(Wczytaj("GrupaAsortymentu", e => new GrupaAsortymentu { Nazwa = (string)e.Attribute("nazwa") })));
             Zarejestruj(new ICechyAsortymentu(Wczytaj("CechaAsortymentu", e => new CechaAsortymentu { Nazwa = (string)e.Attribute("nazwa") })));
             Zarejestruj(new ISzablonyAsortymentu());
@@ -81,7 +82,6 @@ namespace InsERT.Moria.Sfera
         public bool AutentykacjaWindows { get; }
         public string Uzytkownik { get; }
         public string Haslo { get; }
-        public string Operator { get; private set; }
 
         public bool SprawdzHaslo(string login, string haslo)
         {
@@ -90,10 +90,7 @@ namespace InsERT.Moria.Sfera
 
         public bool ZalogujOperatora(string login, string haslo)
         {
-            if (!SprawdzHaslo(login, haslo))
-                return false;
-            Operator = login;
-            return true;
+            return SprawdzHaslo(login, haslo);
         }
 
         public T PodajObiektTypu<T>()
@@ -106,7 +103,6 @@ namespace InsERT.Moria.Sfera
         public void Dispose()
         {
             obiekty.Clear();
-            Operator = null;
         }
     }
 }

@@ -22,7 +22,6 @@ namespace Telerik.Windows.Controls
     [Flags]
     public enum CalloutAnimation
     {
-        None = 0,
         Fade = 1,
         Scale = 2,
         FadeAndScale = Fade | Scale

@@ -107,10 +107,9 @@ namespace velleNex.Models
                 {
                     try
                     {
-                        // This scans every item in the register. An item whose basic unit or
-                        // primary barcode is missing throws inside the lambda, and the catch then
-                        // treats the whole search as "not found".
-                        int licznik = oRecTw.Dane.Wszystkie().Count(z => z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy.Kod == sWyszukujPo);
+                        // This scans every item in the register. Items without a basic unit or
+                        // primary barcode are passed over.
+                        int licznik = oRecTw.Dane.Wszystkie().Count(z => z.PodstawowaJednostkaMiaryAsortymentu != null && z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy != null && z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy.Kod == sWyszukujPo);
                         TowarIstnieje = (licznik > 0);
                     }
                     catch
@@ -213,8 +212,8 @@ namespace velleNex.Models
                         {
                             // Single throws when no item, or more than one item, has this basic
                             // barcode. The row then fails through the outer handler instead of
-                            // picking one item at random.
-                            oTw = oRecTw.Znajdz(oRecTw.Dane.Wszystkie().Single(z => z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy.Kod == sWyszukujPo));
+                            // picking one item at random. Items without one are passed over.
+                            oTw = oRecTw.Znajdz(oRecTw.Dane.Wszystkie().Single(z => z.PodstawowaJednostkaMiaryAsortymentu != null && z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy != null && z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy.Kod == sWyszukujPo));
                             sWynik = String.Format("{0} {1} - ", "Aktualizowanie", sWyszukujPo);
                         }
 
@@ -732,7 +731,7 @@ namespace velleNex.Models
                     try
                     {
                         // Advanced custom fields are matched to columns named "<field
-                        // name>_Wartosc". Each match is stored as "name|value" and split again
+                        // name, spaces as _>_Wartosc". Each match is stored as "name|value" and split again
                         // below.
                         List<string> poleWlasneZaawansowane = new List<string>();
                         IZaawansowanePolaWlasne serwisZaawansowanychPolWlasnych = oUchwyt.PodajObiektTypu<IZaawansowanePolaWlasne>();
@@ -762,7 +761,7 @@ namespace velleNex.Models
                                     catch { }
                                     try
                                     {
-                                        string nazwa_kolumny_wartosc = strTekst + "_Wartosc";
+                                        string nazwa_kolumny_wartosc = strTekst.Replace(" ", "_") + "_Wartosc";
                                         // A missing column throws here, before poleIstnieje is
                                         // set, so fields without a column are left untouched.
                                         poleZap += dr[nazwa_kolumny_wartosc].ToString();
@@ -1353,9 +1352,8 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.IGrupaAsortymentu grupaAsortymentu = oRecGrupaTowarow.Znajdz(sPetla);
-                        // Group creation is governed by the application setting DodawanieGrup, not
-                        // by the import parameters.
-                        if (grupaAsortymentu == null && velleNex.Properties.Settings.Default.DodawanieGrup == true)
+                        // Group creation is governed by the import parameter DodawanieGrup.
+                        if (grupaAsortymentu == null && p1003.DodawanieGrup == true)
                         {
                             using (InsERT.Moria.Asortymenty.IGrupaAsortymentu nowaGrupaAsortymentu = oRecGrupaTowarow.Utworz())
                             {
@@ -1393,9 +1391,9 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        // Feature creation is governed by the application setting DodawanieCechy.
+                        // Feature creation is governed by the import parameter DodawanieCechy.
                         // The same pattern repeats for Cecha_2 to Cecha_5.
-                        if (cecha_Asortymentu == null && velleNex.Properties.Settings.Default.DodawanieCechy == true)
+                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
@@ -1425,7 +1423,7 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && velleNex.Properties.Settings.Default.DodawanieCechy == true)
+                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
@@ -1455,7 +1453,7 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && velleNex.Properties.Settings.Default.DodawanieCechy == true)
+                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
@@ -1485,7 +1483,7 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && velleNex.Properties.Settings.Default.DodawanieCechy == true)
+                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
@@ -1515,7 +1513,7 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && velleNex.Properties.Settings.Default.DodawanieCechy == true)
+                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
