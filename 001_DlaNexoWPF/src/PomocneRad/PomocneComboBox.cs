@@ -83,6 +83,7 @@ namespace PomocneRad
 		{
 			try
 			{
+				Lista.ItemsSource = null;
 				if (Lista.Items.Count > 0)
 					Lista.Items.Clear();
 
@@ -122,6 +123,7 @@ namespace PomocneRad
 		{
 			try
 			{
+				Lista.Items.Add(new Pomocne.MyComboBoxList { Name = sName, Val = sValue });
 			}
 			catch
 			{	}
@@ -129,27 +131,14 @@ namespace PomocneRad
 
 		public static void UsunElement(ref Telerik.Windows.Controls.RadComboBox Lista, int iWybrany)
 		{
-			Telerik.Windows.Controls.RadComboBox cb = new Telerik.Windows.Controls.RadComboBox();
-			System.Collections.Generic.List<Pomocne.MyComboBoxList> list = null;
-			for (int i = 0; i < Lista.Items.Count; i++)
-			{
-				if (i != iWybrany)
-				{
-					list = new System.Collections.Generic.List<Pomocne.MyComboBoxList>();
-					list.Add(new Pomocne.MyComboBoxList { ID = i, Name = Lista.Items[i].ToString() });
-					cb.Items.Add(list);
-				}
-			}
-
-			Lista.Items.Clear();
-			Lista = cb;
+			Lista.Items.RemoveAt(iWybrany);
 		}
 
 		public static void UstawWybrany(ref Telerik.Windows.Controls.RadComboBox Lista, int iValue)
 		{
 			for (int i = 0; i < Lista.Items.Count; i++)
 			{
-				if (System.Convert.ToInt32(Lista.Items[i]) == iValue)
+				if (((Pomocne.MyComboBoxList)Lista.Items[i]).ID == iValue)
 				{
 					Lista.SelectedIndex = i;
 					break;
@@ -158,9 +147,11 @@ namespace PomocneRad
 		}
 		public static void UstawWybrany(ref Telerik.Windows.Controls.RadComboBox Lista, string sTekst)
 		{
+			UstawWybranyTekst(ref Lista, sTekst, true);
 		}
 		public static void UstawWybranyT(ref Telerik.Windows.Controls.RadComboBox Lista, string sTekst)
 		{
+			UstawWybranyTekst(ref Lista, sTekst);
 		}
 		public static void UstawWybranyTekst(ref Telerik.Windows.Controls.RadComboBox Lista, string sTekst, bool bPelny = false)
 		{
@@ -168,7 +159,7 @@ namespace PomocneRad
 			{
 				if (bPelny == true)
 				{
-					if (System.Convert.ToString(Lista.Items[i]) == sTekst)
+					if (((Pomocne.MyComboBoxList)Lista.Items[i]).Name == sTekst)
 					{
 						Lista.SelectedIndex = i;
 						break;
@@ -176,7 +167,7 @@ namespace PomocneRad
 				}
 				else
 				{
-					if (System.Convert.ToString(Lista.Items[i]).Contains(sTekst))
+					if (((Pomocne.MyComboBoxList)Lista.Items[i]).Name.Contains(sTekst))
 					{
 						Lista.SelectedIndex = i;
 						break;

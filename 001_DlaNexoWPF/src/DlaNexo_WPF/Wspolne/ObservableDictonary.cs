@@ -19,7 +19,7 @@ namespace DlaNexo_WPF.Wspolne
 			base.Add(key, value);
 			TValue item;
 			if (!TryGetValue(key, out item)) return;
-			var index = Keys.Count;
+			var index = IndexOf(Keys, key);
 			OnPropertyChanged("Count");
 			OnPropertyChanged("Values");
 			OnCollectionChanged(NotifyCollectionChangedAction.Add, value, index);
