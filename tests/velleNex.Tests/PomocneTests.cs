@@ -23,6 +23,7 @@ namespace velleNex.Tests
             Assert.Equal(tekst, Pomocne.Szyfrowanie.Deszyfruj(v1));
             Assert.Equal(tekst, Pomocne.Szyfrowanie.Deszyfrujv2(v2));
             Assert.Equal("", Pomocne.Szyfrowanie.Deszyfrujv2("to nie base64"));
+            Assert.Equal(tekst, Pomocne.Pomocne.DecodeFrom64(Pomocne.Pomocne.EncodeTo64(tekst)));
         }
 
         [Fact]
@@ -83,6 +84,8 @@ namespace velleNex.Tests
 
             Assert.Equal(4, zdarzenia.Count);
             Assert.Equal(NotifyCollectionChangedAction.Add, zdarzenia[0].Action);
+            Assert.Equal(0, zdarzenia[0].NewStartingIndex);
+            Assert.Equal(1, zdarzenia[1].NewStartingIndex);
             Assert.Equal(NotifyCollectionChangedAction.Remove, zdarzenia[2].Action);
             Assert.Equal(0, zdarzenia[2].OldStartingIndex);
             Assert.Equal(1, zdarzenia[2].OldItems[0]);

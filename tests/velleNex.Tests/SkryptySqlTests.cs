@@ -23,13 +23,49 @@ namespace velleNex.Tests
                     yield return new object[] { (string)wpis.Key, (string)wpis.Value };
         }
 
+        // procedura i parametry, pod którymi wywołują ją Licencja, ZapiszProfil_ViewModel,
+        // PageChooseFileExcel_ViewModel.PobierzProfil i ZaladujProfil_ViewModel
+        private static readonly Dictionary<string, string[]> Wywolania = new Dictionary<string, string[]>
+        {
+            ["___i_sys_Licencja_Daj_"] = new[] { "___i_sys_Licencja_Daj", "@NIP", "@Program" },
+            ["___i_sys_Licencja_Zmien_"] = new[] { "___i_sys_Licencja_Zmien", "@NIP", "@Program", "@Wersja", "@CzyDemo", "@Licencja", "@DataWaznosci", "@IleStanowisk", "@NrLicencji", "@Dystrybutor", "@WersjaGeneratora" },
+            ["_Zapisz_Parametr_"] = new[] { "__i-sys_Zapisz_Parametr", "@nazwa_app", "@nazwa_profilu", "@id_usera", "@wartosc" },
+            ["_Pobierz_Parametr_"] = new[] { "__i-sys_Pobierz_Parametr", "@nazwa_app", "@nazwa_profilu", "@id_usera" },
+            ["_Pobierz_Liste_Parametrow_"] = new[] { "__welrobex_Pobierz_Liste_Parametow", "@nazwa_app", "@id_usera" },
+            ["_Usun_Parametr_"] = new[] { "__welrobex_Usun_Parametr", "@nazwa_app", "@nazwa_profilu", "@id_usera" }
+        };
+
+        private class Zbieracz : TSqlFragmentVisitor
+        {
+            public readonly List<CreateProcedureStatement> Procedury = new List<CreateProcedureStatement>();
+            public readonly List<ExecutableStringList> Exec = new List<ExecutableStringList>();
+            public override void Visit(CreateProcedureStatement node) => Procedury.Add(node);
+            public override void Visit(ExecutableStringList node) => Exec.Add(node);
+        }
+
+        // parsuje skrypt i, tak jak serwer, ciała z EXEC(N'…')
+        private static void Parsuj(string nazwa, string sql, Zbieracz zbieracz)
+        {
+            TSqlFragment skrypt = new TSql150Parser(true).Parse(new StringReader(sql), out IList<ParseError> bledy);
+            Assert.True(bledy.Count == 0, nazwa + ": " + string.Join("; ", bledy.Select(b => b.Message)));
+            int juz = zbieracz.Exec.Count;
+            skrypt.Accept(zbieracz);
+            foreach (var exec in zbieracz.Exec.Skip(juz).ToList())
+                Parsuj(nazwa, string.Concat(exec.Strings.OfType<StringLiteral>().Select(s => s.Value)), zbieracz);
+        }
+
         [Theory]
         [MemberData(nameof(Skrypty))]
-        public void SkryptParsujeSieBezBledow(string nazwa, string sql)
+        public void SkryptParsujeSieITworzyWywolywanaProcedure(string nazwa, string sql)
         {
-            new TSql150Parser(true).Parse(new StringReader(sql), out IList<ParseError> bledy);
+            var zbieracz = new Zbieracz();
+            Parsuj(nazwa, sql, zbieracz);
 
-            Assert.True(bledy.Count == 0, nazwa + ": " + string.Join("; ", bledy.Select(b => b.Message)));
+            if (Wywolania.TryGetValue(nazwa, out string[] wywolanie))
+            {
+                var procedura = zbieracz.Procedury.Single(p => p.ProcedureReference.Name.BaseIdentifier.Value == wywolanie[0]);
+                Assert.Subset(new HashSet<string>(procedura.Parameters.Select(p => p.VariableName.Value)), new HashSet<string>(wywolanie.Skip(1)));
+            }
         }
     }
 }

@@ -84,7 +84,7 @@ namespace DlaNexo_WPF.Wspolne
 				if (Equals(item, key)) return i;
 				i++;
 			}
-			// Not reached from Remove, which checks the key first.
+			// Not reached from Add or Remove, where the key is present.
 			return -1;
 		}
 	}
