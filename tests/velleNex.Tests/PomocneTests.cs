@@ -73,8 +73,10 @@ namespace velleNex.Tests
             var slownik = new ObservableDictonary<string, int>();
             var zdarzenia = new List<NotifyCollectionChangedEventArgs>();
             var wlasciwosci = new List<string>();
+            var liczniki = new List<int>();
             slownik.CollectionChanged += (s, e) => zdarzenia.Add(e);
             slownik.PropertyChanged += (s, e) => wlasciwosci.Add(e.PropertyName);
+            slownik.PropertyChanged += (s, e) => { if (e.PropertyName == "Count") liczniki.Add(slownik.Count); };
 
             slownik.Add("a", 1);
             slownik.Add("b", 2);
@@ -91,7 +93,17 @@ namespace velleNex.Tests
             Assert.Equal(1, zdarzenia[2].OldItems[0]);
             Assert.Equal(2, zdarzenia[3].OldItems[0]);
             Assert.Contains("Count", wlasciwosci);
+            // Count czytany w zdarzeniu to już liczba po zmianie
+            Assert.Equal(new[] { 1, 2, 1, 0 }, liczniki);
             Assert.Empty(slownik);
+        }
+
+        [Fact]
+        public void BladZapytaniaNieDajePustejTabeli()
+        {
+            Assert.ThrowsAny<Exception>(() => Pomocne.Pomocne.Result("SELECT 1", null, new System.Data.SqlClient.SqlConnection()));
+            Assert.ThrowsAny<Exception>(() => Pomocne.Pomocne.Result("SELECT 1", null, "Nieznany klucz=1"));
+            Assert.ThrowsAny<Exception>(() => Pomocne.Pomocne.Result("SELECT 1", null, "Nieznany klucz=1", true));
         }
 
         [Fact]

@@ -171,12 +171,14 @@ namespace Pomocne
 
 		public static void OtworzPlik(string file, bool bCzekaj = false)
 		{
-			System.Diagnostics.Process process = new System.Diagnostics.Process();
-			process.StartInfo.FileName = file;
-			process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-			process.StartInfo.Verb = "Open";
-			process.StartInfo.CreateNoWindow = true;
-			process.Start();
+			using (System.Diagnostics.Process process = new System.Diagnostics.Process())
+			{
+				process.StartInfo.FileName = file;
+				process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+				process.StartInfo.Verb = "Open";
+				process.StartInfo.CreateNoWindow = true;
+				process.Start();
+			}
 			if (bCzekaj == true)
 			{
 				Thread.Sleep(2000);
@@ -215,22 +217,26 @@ namespace Pomocne
 
 		public static void WydrukujPDFzPliku(string file)
 		{
-			System.Diagnostics.Process process = new System.Diagnostics.Process();
-			process.StartInfo.FileName = file;
-			process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-			process.StartInfo.Verb = "PrintTo";
-			process.StartInfo.CreateNoWindow = true;
-			process.Start();
-			process.WaitForExit(4000);
+			using (System.Diagnostics.Process process = new System.Diagnostics.Process())
+			{
+				process.StartInfo.FileName = file;
+				process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
+				process.StartInfo.Verb = "PrintTo";
+				process.StartInfo.CreateNoWindow = true;
+				process.Start();
+				process.WaitForExit(4000);
+			}
 		}
 		public static void OtworzPDFzPliku(string file)
 		{
-			System.Diagnostics.Process process = new System.Diagnostics.Process();
-			process.StartInfo.FileName = file;
-			process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
-			process.StartInfo.Verb = "Open";
-			process.StartInfo.CreateNoWindow = true;
-			process.Start();
+			using (System.Diagnostics.Process process = new System.Diagnostics.Process())
+			{
+				process.StartInfo.FileName = file;
+				process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+				process.StartInfo.Verb = "Open";
+				process.StartInfo.CreateNoWindow = true;
+				process.Start();
+			}
 		}
 
 		// Plik w postaci Byte[], zapis pliku tymczasowego i wydruk
@@ -292,11 +298,13 @@ namespace Pomocne
 			{
 				if (bWyswietlError == false)
 					throw ex;
+				MessageBox.Show(ex.Message);
 			}
 			catch (Exception ex)
 			{
 				if (bWyswietlError == false)
 					throw ex;
+				MessageBox.Show(ex.Message);
 			}
 			return bReturn;
 		}
@@ -329,11 +337,13 @@ namespace Pomocne
 			{
 				if (bWyswietlError == false)
 					throw ex;
+				MessageBox.Show(ex.Message);
 			}
 			catch (Exception ex)
 			{
 				if (bWyswietlError == false)
 					throw ex;
+				MessageBox.Show(ex.Message);
 			}
 			finally
 			{ }
@@ -367,6 +377,7 @@ namespace Pomocne
 			{
 				if (bWyswietlError == false)
 					throw ex;
+				MessageBox.Show(ex.Message);
 
 				sReturn = "";
 			}
@@ -374,6 +385,7 @@ namespace Pomocne
 			{
 				if (bWyswietlError == false)
 					throw ex;
+				MessageBox.Show(ex.Message);
 				sReturn = "";
 			}
 			finally
@@ -423,6 +435,7 @@ namespace Pomocne
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -460,6 +473,7 @@ namespace Pomocne
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			finally
 			{
@@ -499,6 +513,7 @@ namespace Pomocne
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 			finally
 			{

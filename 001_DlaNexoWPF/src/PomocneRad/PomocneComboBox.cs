@@ -28,7 +28,10 @@ namespace PomocneRad
 					}
 				}
 			}
-			catch { }
+			catch (System.Exception ex)
+			{
+				System.Windows.MessageBox.Show(ex.Message);
+			}
 			finally
 			{ }
 		}
@@ -59,8 +62,9 @@ namespace PomocneRad
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -110,7 +114,10 @@ namespace PomocneRad
 					}
 				}
 			}
-			catch { }
+			catch (System.Exception ex)
+			{
+				System.Windows.MessageBox.Show(ex.Message);
+			}
 			finally
 			{ }
 		}

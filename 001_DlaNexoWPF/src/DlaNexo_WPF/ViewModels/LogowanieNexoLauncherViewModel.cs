@@ -333,9 +333,9 @@ namespace DlaNexo_WPF.ViewModels
                         this.busyContent = "Logowanie do nexo";
                         this.isBusyIndicator = true;
                         await System.Threading.Tasks.Task.Run(() => Logowanie());
-                        // Runs whenever Logowanie returns without throwing. DialogRes tells
-                        // whether the password was accepted.
-                        this.CloseAction();
+                        // Closes only when the password was accepted; after "Błędne dane" the
+                        // window stays open for another try.
+                        if (this.DialogRes) this.CloseAction();
                     }
                     catch (Exception ee)
                     {

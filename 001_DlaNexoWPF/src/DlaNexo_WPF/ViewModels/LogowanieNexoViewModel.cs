@@ -309,8 +309,8 @@ namespace DlaNexo_WPF.ViewModels
         }
 
         /// <summary>
-        /// Replaces the list contents. myConn must already be open for ExecuteReader, and read
-        /// errors are swallowed, leaving the list empty or partly filled.
+        /// Replaces the list contents. myConn must already be open for ExecuteReader. A read error
+        /// goes on to the caller, which reports it.
         /// </summary>
         private void DodajUzytkownika( SqlConnection myConn, string sSQL, string sValue = "Value", string sName = "Name" )
         {
@@ -332,7 +332,7 @@ namespace DlaNexo_WPF.ViewModels
             }
             catch (Exception)
             {
-
+                throw;
             }
             finally
             {

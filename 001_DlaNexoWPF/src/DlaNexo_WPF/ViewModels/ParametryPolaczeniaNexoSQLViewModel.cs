@@ -243,6 +243,7 @@ namespace DlaNexo_WPF.ViewModels
                                 UserSqlHaslo = "";
                             }
                             NazwaUseraSqlCzyAktywna = !Autentykacja;
+                            HasloUseraSqlCzyAktywne = !Autentykacja;
                         }
                         else
                         if (entry.IndexOf("User ID", 0) > -1) //Nazwa uzytkownika
@@ -382,18 +383,17 @@ namespace DlaNexo_WPF.ViewModels
                                 while (reader.Read())
                                 {
                                     strNazwaBazy = reader["name"].ToString();
-                                    // Each database is opened on its own connection, and the Open
-                                    // call sits outside the inner try, so one database the login
-                                    // cannot open ends the whole scan in the outer catch and marks
-                                    // the server badge as an error.
+                                    // Each database is opened on its own connection inside the
+                                    // inner try, so a database the login cannot open is left out
+                                    // and the scan goes on.
                                     using (SqlConnection myConn = new SqlConnection(ZrobTestConnString(strNazwaBazy)))
                                     {
-                                        myConn.Open();
                                         // A database without an InsLauncher.InstalledProducts
                                         // table throws here; the empty catch swallows it, so that
                                         // database is simply left out of the list.
                                         try
                                         {
+                                            myConn.Open();
                                             using (SqlCommand myCommand = new SqlCommand("SELECT Name, VersionMajor, VersionMinor, VersionBuild, VersionRevision FROM InsLauncher.InstalledProducts", myConn))
                                             {
                                                 using (SqlDataReader myReader = myCommand.ExecuteReader())
@@ -474,12 +474,12 @@ namespace DlaNexo_WPF.ViewModels
                 Serwery.Clear();
                 BazyDanych.Clear();
                 System.Data.DataTable dt = SqlDataSourceEnumerator.Instance.GetDataSources();
-                // Each row becomes ServerName\InstanceName. GetDataSources queries the network and
-                // can take several seconds.
+                // Each row becomes ServerName\InstanceName, or ServerName alone for a default
+                // instance. GetDataSources queries the network and can take several seconds.
                 for (Int32 i = 0; i < dt.Rows.Count; i++)
                 {
                     System.Data.DataRow dr = dt.Rows[i];
-                    Serwery.Add(dt.Rows[i]["ServerName"]?.ToString() + "\\" + dt.Rows[i]["InstanceName"]?.ToString());
+                    Serwery.Add(dt.Rows[i]["ServerName"]?.ToString() + (string.IsNullOrEmpty(dr["InstanceName"]?.ToString()) ? "" : "\\" + dr["InstanceName"]));
                 }
                 WybranyIndeksSerwera = 0;
             }

@@ -576,9 +576,8 @@ namespace DlaNexo_WPF.ViewModels
 
         /// <summary>
         /// Lists ONLINE databases from master, then opens each and keeps those whose
-        /// InsLauncher.InstalledProducts has a row named "Nexo". A database without that table
-        /// fails the inner query and is skipped. A database that cannot be opened throws to the
-        /// outer catch and ends the listing with an error badge.
+        /// InsLauncher.InstalledProducts has a row named "Nexo". A database without that table, or
+        /// one that cannot be opened, fails the inner try and is skipped.
         /// </summary>
         public void LoadDatabase(object obj)
         {
@@ -605,11 +604,10 @@ namespace DlaNexo_WPF.ViewModels
 
                                     using (SqlConnection conString = new SqlConnection(ZrobTestConnString(sBase)))
                                     {
-                                        conString.Open();
-
                                         //Dodatkowe sprawdzenie czy baza zawiera Nexo
                                         try
                                         {
+                                            conString.Open();
                                             using (SqlCommand command = new SqlCommand("SELECT Name, VersionMajor, VersionMinor, VersionBuild, VersionRevision FROM InsLauncher.InstalledProducts", conString))
                                             {
                                                 using (SqlDataReader dataReader = command.ExecuteReader())
@@ -692,8 +690,8 @@ namespace DlaNexo_WPF.ViewModels
 
         /// <summary>
         /// SqlDataSourceEnumerator broadcasts on the network for SQL instances. Each entry is
-        /// "ServerName\InstanceName", and a default instance has an empty InstanceName, so its
-        /// entry ends in a backslash. Podmioty is cleared because it belonged to the previous
+        /// "ServerName\InstanceName", and a default instance, whose InstanceName is empty, is
+        /// listed as ServerName alone. Podmioty is cleared because it belonged to the previous
         /// server. Errors leave the list as far as it was filled.
         /// </summary>
         private void LoadServers(object obj)
@@ -708,8 +706,8 @@ namespace DlaNexo_WPF.ViewModels
 
                 for (int i = 0; i < dataTable.Rows.Count; i++)
                 {
-                    Serwery.Add(dataTable.Rows[i]["ServerName"]?.ToString() + "\\" +
-                                        dataTable.Rows[i]["InstanceName"]?.ToString());
+                    Serwery.Add(dataTable.Rows[i]["ServerName"]?.ToString() + (string.IsNullOrEmpty(dataTable.Rows[i]["InstanceName"]?.ToString()) ? "" : "\\" +
+                                        dataTable.Rows[i]["InstanceName"]?.ToString()));
                 }
                 WybranyIndeksSerwera = 0;
             }
@@ -763,8 +761,11 @@ namespace DlaNexo_WPF.ViewModels
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PodmiotBadgeWysokosc = 20;
+                PodmiotBadgeType = BadgeType.Error;
+                messagePodmiot = $"Błąd odczytu użytkowników!\n{ex.Message}";
             }
             finally
             {

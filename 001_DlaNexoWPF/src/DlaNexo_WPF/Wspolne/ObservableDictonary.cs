@@ -33,12 +33,11 @@ namespace DlaNexo_WPF.Wspolne
 			// The index is the key's position in Keys enumeration order, taken while the key is
 			// still present.
 			var index = IndexOf(Keys, key);
+			// The entry is removed before the notifications, so handlers read the new Count.
+			base.Remove(key);
 			OnPropertyChanged("Count");
 			OnPropertyChanged("Values");
-			// Handlers run while the entry is still in the dictionary; the base removal happens
-			// afterwards.
 			OnCollectionChanged(NotifyCollectionChangedAction.Remove, item, index);
-			base.Remove(key);
 		}
 
 		public new void Clear()
