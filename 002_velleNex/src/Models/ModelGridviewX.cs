@@ -49,7 +49,7 @@ namespace velleNex.Models
         [Display(
             Name = "Opis",
             GroupName = "PODSTAWOWE",
-            Order = 2)]
+            Order = 3)]
         [TypeConverter(typeof(MyConverter))]
         public string Opis { get; set; }
 

@@ -160,6 +160,9 @@ namespace velleNex.Models
                     }
                     catch
                     {
+                        // A failed lookup fails the row, so no duplicate of an existing item
+                        // is created.
+                        throw;
                     }
                 }
 
@@ -203,7 +206,7 @@ namespace velleNex.Models
                         if (p1003.WyszukajPoSymbolu == true)
                         {
                             // This object is not disposed here. It stays in use as oTw until it is
-                            // saved at the end of the method.
+                            // saved at the end of the method, and the finally block disposes it.
                             oTw = oRecTw.Znajdz(sWyszukujPo);
                             sWynik = String.Format("{0} {1} - ", "Aktualizowanie", sWyszukujPo);
                         }
@@ -213,6 +216,8 @@ namespace velleNex.Models
                             // Single throws when no item, or more than one item, has this basic
                             // barcode. The row then fails through the outer handler instead of
                             // picking one item at random. Items without one are passed over.
+                            // An item found by an earlier mode is released first.
+                            if (oTw != null) oTw.Dispose();
                             oTw = oRecTw.Znajdz(oRecTw.Dane.Wszystkie().Single(z => z.PodstawowaJednostkaMiaryAsortymentu != null && z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy != null && z.PodstawowaJednostkaMiaryAsortymentu.PodstawowyKodKreskowy.Kod == sWyszukujPo));
                             sWynik = String.Format("{0} {1} - ", "Aktualizowanie", sWyszukujPo);
                         }
@@ -247,12 +252,14 @@ namespace velleNex.Models
                                 {
                                     // The SQL query returns a symbol, and the item is then loaded
                                     // by that symbol through the normal register.
+                                    if (oTw != null) oTw.Dispose();
                                     oTw = oRecTw.Znajdz(symbol_towaru);
                                     sWynik = String.Format("{0} {1} - ", "Aktualizowanie", sWyszukujPo);
                                 }
                             }
                             catch
                             {
+                                throw;
                             }
                         }
                     }
@@ -465,9 +472,9 @@ namespace velleNex.Models
                             // name "a" and type "png".
                             string zNazwa = sZdjecie1.Split('\\').Last().Split('.').First();
                             string zTyp = sZdjecie1.Split('.').Last();
-                            // The bitmap is loaded only to read its width and height. A missing
-                            // file or a file that is not an image throws, and the catch skips just
-                            // this picture.
+                            // The bitmap is loaded only to read its width and height, and is
+                            // disposed once they are read. A missing file or a file that is not an
+                            // image throws, and the catch skips just this picture.
                             System.Drawing.Bitmap zObraz = new System.Drawing.Bitmap(sZdjecie1);
                             System.IO.FileInfo fi = new System.IO.FileInfo(sZdjecie1);
 
@@ -476,6 +483,7 @@ namespace velleNex.Models
                             zdjecie1.Dane.Opis = "Zdjęcie 1";
                             zdjecie1.Dane.Szerokosc = zObraz.Width;
                             zdjecie1.Dane.Wysokosc = zObraz.Height;
+                            zObraz.Dispose();
                             zdjecie1.Dane.Typ = zTyp;
                             zdjecie1.Dane.Rozmiar = fi.Length;
                             zdjecie1.Dane.DokumentZawartosc = new DokumentZawartosc();
@@ -507,6 +515,7 @@ namespace velleNex.Models
                             zdjecie2.Dane.Opis = "Zdjęcie 2";
                             zdjecie2.Dane.Szerokosc = zObraz.Width;
                             zdjecie2.Dane.Wysokosc = zObraz.Height;
+                            zObraz.Dispose();
                             zdjecie2.Dane.Typ = zTyp;
                             zdjecie2.Dane.Rozmiar = fi.Length;
                             zdjecie2.Dane.DokumentZawartosc = new DokumentZawartosc();
@@ -538,6 +547,7 @@ namespace velleNex.Models
                             zdjecie3.Dane.Opis = "Zdjęcie 3";
                             zdjecie3.Dane.Szerokosc = zObraz.Width;
                             zdjecie3.Dane.Wysokosc = zObraz.Height;
+                            zObraz.Dispose();
                             zdjecie3.Dane.Typ = zTyp;
                             zdjecie3.Dane.Rozmiar = fi.Length;
                             zdjecie3.Dane.DokumentZawartosc = new DokumentZawartosc();
@@ -569,6 +579,7 @@ namespace velleNex.Models
                             zdjecie4.Dane.Opis = "Zdjęcie 4";
                             zdjecie4.Dane.Szerokosc = zObraz.Width;
                             zdjecie4.Dane.Wysokosc = zObraz.Height;
+                            zObraz.Dispose();
                             zdjecie4.Dane.Typ = zTyp;
                             zdjecie4.Dane.Rozmiar = fi.Length;
                             zdjecie4.Dane.DokumentZawartosc = new DokumentZawartosc();
@@ -600,6 +611,7 @@ namespace velleNex.Models
                             zdjecie5.Dane.Opis = "Zdjęcie 5";
                             zdjecie5.Dane.Szerokosc = zObraz.Width;
                             zdjecie5.Dane.Wysokosc = zObraz.Height;
+                            zObraz.Dispose();
                             zdjecie5.Dane.Typ = zTyp;
                             zdjecie5.Dane.Rozmiar = fi.Length;
                             zdjecie5.Dane.DokumentZawartosc = new DokumentZawartosc();
@@ -812,7 +824,7 @@ namespace velleNex.Models
                                                         if (slowad_slownik_systemowy == false)
                                                         {
                                                             List<Waluta> lista_walutaSystemowy = accessorPolWlasnychAsortyment.PobierzWartosciTypuSlownikSystemowyWalut(tab[0]).ToList();
-                                                            var walutaSystemowy = lista_walutaSystemowy.Where(x => x.Symbol.ToLower() == tab[1].ToLower() || x.Nazwa == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
+                                                            var walutaSystemowy = lista_walutaSystemowy.Where(x => x.Symbol.ToLower() == tab[1].ToLower() || x.Nazwa.ToLower() == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
                                                             accessorPolWlasnychAsortyment.UstawWartoscTypuSlownikSystemowyWalut(tab[0], walutaSystemowy);
                                                             slowad_slownik_systemowy = true;
                                                         }
@@ -824,7 +836,7 @@ namespace velleNex.Models
                                                         if (slowad_slownik_systemowy == false)
                                                         {
                                                             List<RachunekBankowy> lista_rachunekBank = accessorPolWlasnychAsortyment.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(tab[0]).ToList();
-                                                            int rachBankSystemowy = lista_rachunekBank.Where(x => x.Opis.ToLower() == tab[1].ToLower() && x.Nazwa == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
+                                                            int rachBankSystemowy = lista_rachunekBank.Where(x => x.Opis.ToLower() == tab[1].ToLower() || x.Nazwa.ToLower() == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
                                                             accessorPolWlasnychAsortyment.UstawWartoscTypuSlownikSystemowyRachunkowBankowych(tab[0], rachBankSystemowy);
                                                             slowad_slownik_systemowy = true;
                                                         }
@@ -1352,7 +1364,8 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.IGrupaAsortymentu grupaAsortymentu = oRecGrupaTowarow.Znajdz(sPetla);
-                        // Group creation is governed by the import parameter DodawanieGrup.
+                        // Group creation is governed by the import parameter DodawanieGrup. A
+                        // missing group is left unset when creation is off.
                         if (grupaAsortymentu == null && p1003.DodawanieGrup == true)
                         {
                             using (InsERT.Moria.Asortymenty.IGrupaAsortymentu nowaGrupaAsortymentu = oRecGrupaTowarow.Utworz())
@@ -1368,7 +1381,7 @@ namespace velleNex.Models
                                 oTw.Dane.Grupa = nowaGrupaAsortymentu.Dane;
                             }
                         }
-                        else
+                        else if (grupaAsortymentu != null)
                         {
                             oTw.Dane.Grupa = grupaAsortymentu.Dane;
                         }
@@ -1391,8 +1404,9 @@ namespace velleNex.Models
                     if (sPetla.Length > 0)
                     {
                         InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        // Feature creation is governed by the import parameter DodawanieCechy.
-                        // The same pattern repeats for Cecha_2 to Cecha_5.
+                        // Feature creation is governed by the import parameter DodawanieCechy. A
+                        // missing feature is left out when creation is off. The same pattern
+                        // repeats for Cecha_2 to Cecha_5.
                         if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
@@ -1406,7 +1420,7 @@ namespace velleNex.Models
                                 oTw.Dane.Cechy.Add(nowaCecha_Asortymentu.Dane);
                             }
                         }
-                        else
+                        else if (cecha_Asortymentu != null)
                         {
                             oTw.Dane.Cechy.Add(cecha_Asortymentu.Dane);
                         }
@@ -1436,7 +1450,7 @@ namespace velleNex.Models
                                 oTw.Dane.Cechy.Add(nowaCecha_Asortymentu.Dane);
                             }
                         }
-                        else
+                        else if (cecha_Asortymentu != null)
                         {
                             oTw.Dane.Cechy.Add(cecha_Asortymentu.Dane);
                         }
@@ -1466,7 +1480,7 @@ namespace velleNex.Models
                                 oTw.Dane.Cechy.Add(nowaCecha_Asortymentu.Dane);
                             }
                         }
-                        else
+                        else if (cecha_Asortymentu != null)
                         {
                             oTw.Dane.Cechy.Add(cecha_Asortymentu.Dane);
                         }
@@ -1496,7 +1510,7 @@ namespace velleNex.Models
                                 oTw.Dane.Cechy.Add(nowaCecha_Asortymentu.Dane);
                             }
                         }
-                        else
+                        else if (cecha_Asortymentu != null)
                         {
                             oTw.Dane.Cechy.Add(cecha_Asortymentu.Dane);
                         }
@@ -1526,7 +1540,7 @@ namespace velleNex.Models
                                 oTw.Dane.Cechy.Add(nowaCecha_Asortymentu.Dane);
                             }
                         }
-                        else
+                        else if (cecha_Asortymentu != null)
                         {
                             oTw.Dane.Cechy.Add(cecha_Asortymentu.Dane);
                         }
@@ -2178,7 +2192,8 @@ namespace velleNex.Models
             }
             finally
             {
-                                
+                // The item object is released after every row, saved or not.
+                if (oTw != null) oTw.Dispose();
             }
             return bRetWynik;
         }

@@ -343,8 +343,8 @@ namespace velleNex.ViewModel
                 if (!string.IsNullOrEmpty(sConStr))
                 {
                     // Opens the connection only if needed, but the code after the scripts closes
-                    // it either way. If a script throws, the later scripts are skipped and the
-                    // close is not reached.
+                    // it either way. RunSQL shows a failing script's error itself, and the later
+                    // scripts still run.
                     if (Settings.Default.sSqlConn.State != ConnectionState.Open)
                         Settings.Default.sSqlConn.Open();
 
@@ -360,7 +360,10 @@ namespace velleNex.ViewModel
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Instalacja procedur SQL", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
         private void SprawdzLicencje()
         {

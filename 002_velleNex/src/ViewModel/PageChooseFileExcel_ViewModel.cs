@@ -303,9 +303,8 @@ namespace velleNex.ViewModel
                         zaladujProfil.ShowDialog();
                         if (!string.IsNullOrEmpty(zaladujProfil.NazwaProfilu))
                         {
-                            // A failed profile read ends silently. PobierzProfil returns an empty
-                            // string on any error, and a parse exception reaches the empty catch
-                            // below.
+                            // A failed profile read or parse reaches the catch below, which shows
+                            // the error.
                             ProfilClass pf = Profil(PobierzProfil(zaladujProfil.NazwaProfilu));
                             if (pf != null)
                             {
@@ -352,7 +351,10 @@ namespace velleNex.ViewModel
                     MessageBox.Show("Brak aktywnej licencji !", "Licencja", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Błąd wczytywania profilu\n" + ex.Message, "Profil", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         /// <summary>
@@ -481,12 +483,11 @@ namespace velleNex.ViewModel
             try
             {
                 // The stored user setting is decrypted, and the part before the first '|' is
-                // parsed as the user id. A parse failure goes to the catch and returns an empty
-                // string.
+                // parsed as the user id. A failure is passed on to the caller.
                 int id_user = Convert.ToInt32(Szyfrowanie.Deszyfrujv2(Settings.Default.sUser).Split('|')[0]);
 
                 // The connection object is shared through Settings. It is opened here only if it
-                // is not already open, and it is closed after the read.
+                // is not already open, and the finally block closes it.
                 if (Settings.Default.sSqlConn.State != System.Data.ConnectionState.Open)
                     Settings.Default.sSqlConn.Open();
 
@@ -527,10 +528,16 @@ namespace velleNex.ViewModel
                         rdr.Close();
                     }
                 }
+            }
+            catch
+            {
+                throw;
+            }
+            finally
+            {
                 if (Settings.Default.sSqlConn.State == System.Data.ConnectionState.Open)
                     Settings.Default.sSqlConn.Close();
             }
-            catch { }
             return wynik;
         }
 
@@ -807,12 +814,16 @@ namespace velleNex.ViewModel
                 DlaExcel de = new DlaExcel();
                 // The sheet is opened through the path stored in Settings, not through _sciezka.
                 // Both hold the same value because the SciezkaDoPliku setter writes both. If
-                // anything throws before this line, the outer catch keeps the previous
-                // TablicaDanych unchanged.
+                // anything throws, the outer catch drops the previous TablicaDanych, so no
+                // import runs on old data, and shows the error.
                 TablicaDanych = de.CzytajDane(de.GetConnectionString(Settings.Default.SciezkaDoPliku), select);
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                TablicaDanych = null;
+                MessageBox.Show("Błąd odczytu danych z pliku Excel\n" + ex.Message, "Excel", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
         /// <summary>
@@ -827,6 +838,8 @@ namespace velleNex.ViewModel
                 {
                     if (NexoHelperClass.Core.NexoHelperClass.CzySferaUruchomiona())
                     {
+                        // Set before the task starts, so a second click is refused at once.
+                        TrwaWczytywanie = true;
                         await Task.Run(() => FinishAction());
                     }
                     else

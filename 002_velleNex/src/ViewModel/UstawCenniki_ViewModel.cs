@@ -71,12 +71,13 @@ namespace velleNex.ViewModel
                             Cennik c = list[i];
                             RadTabItem rtci = new RadTabItem();
                             RadPropertyGrid rpg = new RadPropertyGrid();
-                            // Name cannot contain spaces, so they become underscores, e.g. "Cena
-                            // hurtowa" -> "Cena_hurtowa". The same string is the dictionary key
-                            // when loading and saving. Two titles that differ only by space versus
-                            // underscore give the same key.
+                            // Spaces become underscores, e.g. "Cena hurtowa" -> "Cena_hurtowa".
+                            // The grid keeps this string in Tag, since a title with other
+                            // punctuation is no valid element Name. The same string is the
+                            // dictionary key when loading and saving. Two titles that differ only
+                            // by space versus underscore give the same key, and the later tab wins.
                             string nazwaZakladki = c.Tytul.Replace(" ", "_");
-                            rpg.Name = nazwaZakladki;
+                            rpg.Tag = nazwaZakladki;
                             // The stored object itself is assigned, not a copy, so edits in the
                             // grid change the entry in the static dictionary directly.
                             rpg.Item = PageSelectProperty_ViewModel.SlownikCennikow != null &&
@@ -99,7 +100,7 @@ namespace velleNex.ViewModel
         }
         /// <summary>
         /// Expects ItemsSource to be the List&lt;RadTabItem&gt; built above, with a RadPropertyGrid
-        /// as each tab's content. A repeated name makes Add throw, and the exception is rethrown.
+        /// as each tab's content. A repeated name keeps the later tab's object.
         /// With no tabs, _dic keeps its previous value.
         /// </summary>
         public void btnZapisz_Click()
@@ -116,9 +117,9 @@ namespace velleNex.ViewModel
                         for(int i = 0; i<listTab.Count; i++)
                         {
                             RadPropertyGrid rpg = (RadPropertyGrid)listTab[i].Content;
-                            string cenn = rpg.Name;
+                            string cenn = (string)rpg.Tag;
                             CennikObject cenObj = (CennikObject)rpg.Item;
-                            cen.Add(cenn, cenObj);
+                            cen[cenn] = cenObj;
                         }
                         if (cen.Count > 0) _dic = cen;
                     }

@@ -82,9 +82,9 @@ namespace velleNex.ViewModel
                                 RadTabItem rtci = new RadTabItem();
                                 RadPropertyGrid rpg = new RadPropertyGrid();
                                 // Same key rule as the price lists: spaces become underscores, and
-                                // the result is both the grid name and the dictionary key.
+                                // the result is both the grid's Tag and the dictionary key.
                                 string nazwaZakladki = tempPW.Nazwa.Replace(" ", "_");
-                                rpg.Name = nazwaZakladki;
+                                rpg.Tag = nazwaZakladki;
                                 // The stored object is reused by reference, so grid edits write
                                 // straight into the shared dictionary entry.
                                 rpg.Item = PageSelectProperty_ViewModel.SlownikPW != null && SprawdzCzyJestWSlowniku(nazwaZakladki) ?
@@ -102,8 +102,8 @@ namespace velleNex.ViewModel
             }catch { }
         }
         /// <summary>
-        /// Unlike the price-list version, errors here are swallowed. A repeated name ends the loop
-        /// and leaves _dic unchanged without any message.
+        /// Unlike the price-list version, errors here are swallowed. A repeated name keeps the
+        /// later tab's object.
         /// </summary>
         public void btnZapisz_Click()
         {
@@ -119,9 +119,9 @@ namespace velleNex.ViewModel
                         for (int i = 0; i < listTab.Count; i++)
                         {
                             RadPropertyGrid rpg = (RadPropertyGrid)listTab[i].Content;
-                            string cenn = rpg.Name;
+                            string cenn = (string)rpg.Tag;
                             PWObject cenObj = (PWObject)rpg.Item;
-                            cen.Add(cenn, cenObj);
+                            cen[cenn] = cenObj;
                         }
                         if (cen.Count > 0) _dic = cen;
                     }

@@ -112,8 +112,7 @@ namespace velleNex.ViewModel
                 // does not parse as an int, nothing is loaded.
                 int id_usera = Convert.ToInt32(Pomocne.Szyfrowanie.Deszyfrujv2(Properties.Settings.Default.sUser).Split(new char[] { '|' })[0]);
                 // Uses the shared connection from settings, opening it only when needed. The
-                // closing step is reached only on success, so after an exception the connection
-                // keeps its current state.
+                // finally block closes it, after an exception too.
                 if (Properties.Settings.Default.sSqlConn.State != ConnectionState.Open)
                     Properties.Settings.Default.sSqlConn.Open();
                 using (SqlCommand myCmd = new SqlCommand())
@@ -150,11 +149,14 @@ namespace velleNex.ViewModel
                         reader.Close();
                     }
                 }
-                if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
-                    Properties.Settings.Default.sSqlConn.Close();
             }catch
             {
 
+            }
+            finally
+            {
+                if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
+                    Properties.Settings.Default.sSqlConn.Close();
             }
         }
         /// <summary>
@@ -192,10 +194,13 @@ namespace velleNex.ViewModel
                     myCmd.ExecuteNonQuery();
                     a = true;
                 }
-                if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
-                    Properties.Settings.Default.sSqlConn.Close();
             }catch
             {
+            }
+            finally
+            {
+                if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
+                    Properties.Settings.Default.sSqlConn.Close();
             }
             return a;
         }

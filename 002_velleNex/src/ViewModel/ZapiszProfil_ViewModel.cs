@@ -72,19 +72,25 @@ namespace velleNex.ViewModel
             int id_usera = Convert.ToInt32(Pomocne.Szyfrowanie.Deszyfrujv2(Properties.Settings.Default.sUser).Split(new char[] { '|' })[0]);
             if (Properties.Settings.Default.sSqlConn.State != ConnectionState.Open)
                 Properties.Settings.Default.sSqlConn.Open();
-            using (SqlCommand myCmd = new SqlCommand())
+            try
             {
-                myCmd.CommandType = CommandType.StoredProcedure;
-                myCmd.Connection = Properties.Settings.Default.sSqlConn;
-                myCmd.CommandText = "[__i-sys_Zapisz_Parametr]";
-                myCmd.Parameters.Add("@nazwa_app", SqlDbType.NVarChar).Value = Properties.Settings.Default.Nazwa;
-                myCmd.Parameters.Add("@nazwa_profilu", SqlDbType.NVarChar).Value = NazwaProfilu;
-                myCmd.Parameters.Add("@id_usera", SqlDbType.Int).Value = id_usera;
-                myCmd.Parameters.Add("@wartosc", SqlDbType.NVarChar).Value = JsonConvert.SerializeObject(profil);
-                myCmd.ExecuteNonQuery();
+                using (SqlCommand myCmd = new SqlCommand())
+                {
+                    myCmd.CommandType = CommandType.StoredProcedure;
+                    myCmd.Connection = Properties.Settings.Default.sSqlConn;
+                    myCmd.CommandText = "[__i-sys_Zapisz_Parametr]";
+                    myCmd.Parameters.Add("@nazwa_app", SqlDbType.NVarChar).Value = Properties.Settings.Default.Nazwa;
+                    myCmd.Parameters.Add("@nazwa_profilu", SqlDbType.NVarChar).Value = NazwaProfilu;
+                    myCmd.Parameters.Add("@id_usera", SqlDbType.Int).Value = id_usera;
+                    myCmd.Parameters.Add("@wartosc", SqlDbType.NVarChar).Value = JsonConvert.SerializeObject(profil);
+                    myCmd.ExecuteNonQuery();
+                }
             }
-            if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
-                Properties.Settings.Default.sSqlConn.Close();
+            finally
+            {
+                if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
+                    Properties.Settings.Default.sSqlConn.Close();
+            }
         }
 
         #region INotifyPropertyChanged
