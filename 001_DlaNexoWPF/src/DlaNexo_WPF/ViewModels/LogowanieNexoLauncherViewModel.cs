@@ -23,7 +23,6 @@ namespace DlaNexo_WPF.ViewModels
 
         private List<MyUserComboBoxList> _lista;
         private MyUserComboBoxList _uzytkownik;
-        private static List<MyComboBoxList> lista;
         private string _pass;
         private bool _isBusy;
         /// <summary>
@@ -41,8 +40,8 @@ namespace DlaNexo_WPF.ViewModels
             this.busyContent = "Pobieranie listy użytkowników";
             this.DialogRes = false;
             // The task is not awaited, so the constructor returns at once with the busy indicator
-            // on. An exception rethrown from LogujDoSferty does not reach the caller.
-            System.Threading.Tasks.Task.Run(() => LogujDoSferty());
+            // on. An exception rethrown from LogujDoSfery does not reach the caller.
+            System.Threading.Tasks.Task.Run(() => LogujDoSfery());
             
 
         }
@@ -55,7 +54,7 @@ namespace DlaNexo_WPF.ViewModels
             this.DialogRes = false;
             // sUser is split on '|' like the plain text from ZrobGetUser: ID at index 0, password
             // at index 2.
-            System.Threading.Tasks.Task.Run(() => LogujDoSferty(sUser));
+            System.Threading.Tasks.Task.Run(() => LogujDoSfery(sUser));
 
         }
 
@@ -177,15 +176,15 @@ namespace DlaNexo_WPF.ViewModels
             var prop = conn.GetType().GetProperty("ConnectionOptions", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 
             var connectionOptions = prop.GetValue(conn, null);
-            var connetionStringPropery = connectionOptions.GetType().GetMethod("UsersConnectionString");
-            var connectionString = connetionStringPropery.Invoke(connectionOptions, new object[] { /*includepass*/ false }) as string;
+            var usersConnectionStringMethod = connectionOptions.GetType().GetMethod("UsersConnectionString");
+            var connectionString = usersConnectionStringMethod.Invoke(connectionOptions, new object[] { /*includepass*/ false }) as string;
             return connectionString;
         }
 
         /// <summary>
         /// Wykonuje wszytkie procedury na pierwszym uruchomieniu
         /// </summary>
-        private void LogujDoSferty(string selectedUser = null)
+        private void LogujDoSfery(string selectedUser = null)
         {
             // The order matters: the connection comes from Sfera, so Sfera must run first, and the
             // helper tables are installed before the operator list is read.
@@ -240,7 +239,7 @@ namespace DlaNexo_WPF.ViewModels
                     // Rows with a NULL Osoba_Id are excluded because GetInt32 would throw on them.
                     // A NULL Nazwa or Login still throws and aborts the whole load into the catch.
                     cmd.CommandText
-                        = "SELECT Osoba_Id, Nazwa, Login FROM ModelDanychContainer.Uzytkownicy WHERE Ukryty = " + 0 + " AND NOT Osoba_Id IS NULL; ";
+                        = "SELECT Osoba_Id, Nazwa, Login FROM ModelDanychContainer.Uzytkownicy WHERE Ukryty = 0 AND NOT Osoba_Id IS NULL; ";
 
                     if (_sqlConn.State != System.Data.ConnectionState.Open)
                         _sqlConn.Open(); // Wykonuj polecenia SQL
@@ -248,13 +247,13 @@ namespace DlaNexo_WPF.ViewModels
                     {
                         while (reader.Read())
                         {
-                            MyUserComboBoxList _lista = new MyUserComboBoxList();
+                            MyUserComboBoxList uzytkownik = new MyUserComboBoxList();
 
-                            _lista.ID = reader.GetInt32(0);
-                            _lista.Name = reader.GetString(1); // Nazwa
-                            _lista.Login = reader.GetString(2); // Login
+                            uzytkownik.ID = reader.GetInt32(0);
+                            uzytkownik.Name = reader.GetString(1); // Nazwa
+                            uzytkownik.Login = reader.GetString(2); // Login
 
-                            this.listaUzytkownikow.Add(_lista);
+                            this.listaUzytkownikow.Add(uzytkownik);
                         }
                     }
                     if (_sqlConn.State == System.Data.ConnectionState.Open)
@@ -273,7 +272,6 @@ namespace DlaNexo_WPF.ViewModels
 
                     var splUser = selectedUser.Split('|');
 
-                    this.wybranyUzytkownik = new MyUserComboBoxList();
                     // If no ID matches, the selection is null. A value with fewer than three
                     // fields throws on splUser[2].
                     this.wybranyUzytkownik = listaUzytkownikow.Where(x => x.ID.ToString() == splUser[0]).FirstOrDefault();
@@ -299,10 +297,8 @@ namespace DlaNexo_WPF.ViewModels
 
         private string ZrobGetUser()
         {
-            string ret = "";
             // For example, ID 5, name "Admin" and password "pwd" give "5|Admin|pwd".
-            ret = string.Format("{0}|{1}|{2}", this.wybranyUzytkownik.ID.ToString(), this.wybranyUzytkownik.Name, this.passwordString);
-            return ret;
+            return string.Format("{0}|{1}|{2}", this.wybranyUzytkownik.ID, this.wybranyUzytkownik.Name, this.passwordString);
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace DlaNexo_WPF.ViewModels
 
 
 
-        private bool IsAutenticate = false;
+        private bool _isAuthenticated = false;
         private int id_usera = 0;
 
 
@@ -64,7 +64,7 @@ namespace DlaNexo_WPF.ViewModels
             window.Owner = Application.Current.MainWindow;
             LoginCommand = new RelayCommand(Login); // Przypnij komendę do wiązania                         
             window.DataContext = this;
-            LoginSParemetry(sParametryLogowania, conn, ref window);
+            LoginSParametry(sParametryLogowania, conn, ref window);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace DlaNexo_WPF.ViewModels
         {
 
             // Throws if no operator is selected.
-            this.id_usera = Convert.ToInt32(WybranyUser.ID);
+            this.id_usera = WybranyUser.ID;
 
             if (this.SprawdzLogin(this.id_usera, HasloUsera ))
             {
@@ -139,7 +139,7 @@ namespace DlaNexo_WPF.ViewModels
         /// Kontroler logowania z tekstu
         /// </summary>
         /// <param name="sParametryLogowania"></param>
-        private void LoginSParemetry( string sParametryLogowania, SqlConnection conn, ref LogowanieNexo win )
+        private void LoginSParametry( string sParametryLogowania, SqlConnection conn, ref LogowanieNexo win )
         {
             this._myConn = conn;
 
@@ -154,7 +154,6 @@ namespace DlaNexo_WPF.ViewModels
                 // A non-numeric ID throws here with no catch in this method, so the exception
                 // reaches the constructor.
                 this.id_usera = int.Parse(split[0]);
-                var user = split[1];
                 var psw = split[2];
 
                 // Saved credentials that pass close the window before it is shown, with no user
@@ -182,7 +181,7 @@ namespace DlaNexo_WPF.ViewModels
 
         }
 
-        public bool IsAuthenticated { get { return IsAutenticate; } }
+        public bool IsAuthenticated { get { return _isAuthenticated; } }
 
         public int IdUsera
         {
@@ -198,12 +197,11 @@ namespace DlaNexo_WPF.ViewModels
         private bool SprawdzLogin( int idUser, string sHaslo )
         {
 
-            this.IsAutenticate = false;
+            this._isAuthenticated = false;
 
 
             try
             {
-                this.id_usera = this.IdUsera;
                 var server = "";
                 var catalog = "";
                 var pass = "";
@@ -264,7 +262,7 @@ namespace DlaNexo_WPF.ViewModels
                         // The login name is resolved from the operator ID, not taken from the
                         // dialog.
                         var strLogin = Pomocne.Nexo.DajLoginDla(idUser, conn);
-                        this.IsAutenticate = NexoHelperClass.Core.NexoHelperClass.Sfera.SprawdzHaslo(strLogin, sHaslo);
+                        this._isAuthenticated = NexoHelperClass.Core.NexoHelperClass.Sfera.SprawdzHaslo(strLogin, sHaslo);
                     }
                 }
                 catch (Exception ex)
@@ -287,7 +285,7 @@ namespace DlaNexo_WPF.ViewModels
             }
 
             // Any exception leaves this false.
-            return IsAutenticate;
+            return _isAuthenticated;
         }
 
         private void ZasilUserow( int idUsera )

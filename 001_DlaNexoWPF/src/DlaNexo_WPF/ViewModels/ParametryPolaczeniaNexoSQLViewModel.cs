@@ -1,4 +1,3 @@
-using InsERT;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -9,7 +8,6 @@ using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
 using System.Data.Sql;
 using System.Data;
-using static System.Environment;
 using Telerik.Windows.Controls.Badge;
 using System.Windows;
 using System.Windows.Controls.Primitives;
@@ -303,16 +301,16 @@ namespace DlaNexo_WPF.ViewModels
             Cursor = System.Windows.Input.Cursors.Wait;
             try
             {
-                using (System.Data.SqlClient.SqlConnection cnnn = new System.Data.SqlClient.SqlConnection())
+                using (System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection())
                 {
                     // An empty catalog means the login's default database is used, so this checks
                     // only that the server is reachable and the login is accepted.
-                    cnnn.ConnectionString = ZrobDBConnString("");
-                    cnnn.Open();
+                    conn.ConnectionString = ZrobDBConnString("");
+                    conn.Open();
                     ServerBadgeWysokosc = 20;
                     ServerBadgeType = BadgeType.Valid;
                     messageServer = "Nawiązano połączenie z bazą SQL";
-                    cnnn.Close();
+                    conn.Close();
 
                     // The test connection is closed first, and LoadDatabase then opens its own
                     // connections.
@@ -333,16 +331,16 @@ namespace DlaNexo_WPF.ViewModels
             Cursor = System.Windows.Input.Cursors.Wait;
             try
             {
-                using (System.Data.SqlClient.SqlConnection cnnn = new System.Data.SqlClient.SqlConnection())
+                using (System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection())
                 {
                     // Putting Podmiot in the catalog also checks that the login can open that
                     // particular database.
-                    cnnn.ConnectionString = ZrobDBConnString(string.Format("{0}",Podmiot));
-                    cnnn.Open();
+                    conn.ConnectionString = ZrobDBConnString(Podmiot);
+                    conn.Open();
                     PodmiotBadgeWysokosc = 20;
                     PodmiotBadgeType = BadgeType.Valid;
                     messagePodmiot = "Połączenie do bazy danych serwera SQL zakończone sukcesem!";
-                    cnnn.Close();
+                    conn.Close();
                     // LoadDatabase resets the index to 0 whenever it finds databases, so the
                     // user's choice is saved first and put back after the reload.
                     int intDB = WybranyIndeksBazyDanych;
@@ -369,14 +367,13 @@ namespace DlaNexo_WPF.ViewModels
                     // empty.
                     BazyDanych.Clear();
                     {
-                        SqlCommand command = new SqlCommand();
-                        using (System.Data.SqlClient.SqlConnection cnnn = new System.Data.SqlClient.SqlConnection(ZrobDBConnString("")))
+                        using (System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(ZrobDBConnString("")))
                         {
-                            cnnn.Open();
+                            conn.Open();
 
                             // Only databases whose status is ONLINE are listed, so offline,
                             // restoring or suspect databases are never probed.
-                            using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("SELECT name FROM master.dbo.sysdatabases WHERE databasepropertyex( name, 'status' ) = 'ONLINE'", cnnn))
+                            using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("SELECT name FROM master.dbo.sysdatabases WHERE databasepropertyex( name, 'status' ) = 'ONLINE'", conn))
                             using (System.Data.SqlClient.SqlDataReader reader = cmd.ExecuteReader())
                             {
                                 string strNazwaBazy;
@@ -408,12 +405,12 @@ namespace DlaNexo_WPF.ViewModels
                                                             BazyDanych.Add(strNazwaBazy);
                                                         }
                                                     }
-                                                };
+                                                }
                                             }
                                         }
                                         catch
                                         {
-                                        };
+                                        }
                                     }
                                 }
                             }
@@ -476,10 +473,10 @@ namespace DlaNexo_WPF.ViewModels
                 System.Data.DataTable dt = SqlDataSourceEnumerator.Instance.GetDataSources();
                 // Each row becomes ServerName\InstanceName, or ServerName alone for a default
                 // instance. GetDataSources queries the network and can take several seconds.
-                for (Int32 i = 0; i < dt.Rows.Count; i++)
+                for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     System.Data.DataRow dr = dt.Rows[i];
-                    Serwery.Add(dt.Rows[i]["ServerName"]?.ToString() + (string.IsNullOrEmpty(dr["InstanceName"]?.ToString()) ? "" : "\\" + dr["InstanceName"]));
+                    Serwery.Add(dr["ServerName"]?.ToString() + (string.IsNullOrEmpty(dr["InstanceName"]?.ToString()) ? "" : "\\" + dr["InstanceName"]));
                 }
                 WybranyIndeksSerwera = 0;
             }
@@ -628,7 +625,7 @@ namespace DlaNexo_WPF.ViewModels
                 _wybranyIndeksBazyDanych = value;
                 // A negative value, such as -1 after the list is cleared, is stored but not
                 // reported to bindings.
-                if (value >= 0) { OnPropertyChanged("WybranyIndeksBazyDanych"); };
+                if (value >= 0) { OnPropertyChanged("WybranyIndeksBazyDanych"); }
             }
         }
         public string UserSqlNazwa

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
@@ -320,10 +319,6 @@ namespace DlaNexo_WPF.ViewModels
 
         }
 
-        private void Dialog(object obj)
-        {
-        }
-
         /// <summary>
         /// Parses "key=value;key=value" pairs by substring match, so the else-if order decides
         /// which key wins. The value is everything after the first '=', and a ';' inside a value
@@ -414,10 +409,7 @@ namespace DlaNexo_WPF.ViewModels
                     // items, not at Uzytkownicy.
                     if (radUzytkownicy.Items.Count == 0)
                     {
-                        List<Pomocne.MyUserComboBoxList> listUsers = new List<Pomocne.MyUserComboBoxList>();
-                        listUsers.Add(new Pomocne.MyUserComboBoxList() { ID = Convert.ToInt32(values[0]), Name = values[1] });
-
-                        Uzytkownicy.Add(listUsers[0]);
+                        Uzytkownicy.Add(new Pomocne.MyUserComboBoxList() { ID = Convert.ToInt32(values[0]), Name = values[1] });
                     }
 
                     HasloUsera = values[2];
@@ -476,14 +468,14 @@ namespace DlaNexo_WPF.ViewModels
             Cursor = Cursors.Wait;
             try
             {
-                NexoHelperClass.Core.NexoHelperClass.UruchomSfere(SerwerSql, string.Format(Podmiot), Autentykacja, UserSqlNazwa, UserSqlHaslo);
+                NexoHelperClass.Core.NexoHelperClass.UruchomSfere(SerwerSql, Podmiot, Autentykacja, UserSqlNazwa, UserSqlHaslo);
 
                 if (NexoHelperClass.Core.NexoHelperClass.CzySferaUruchomiona())
                 {
 
                     // Looks up the login for the selected user's ID through a connection to the
                     // chosen database.
-                    string sLogin = Pomocne.Nexo.DajLoginDla(Convert.ToInt32(WybranyUser.ID), ZrobConnStringNexo());
+                    string sLogin = Pomocne.Nexo.DajLoginDla(WybranyUser.ID, ZrobConnStringNexo());
                     bool bCzyIstnieje = NexoHelperClass.Core.NexoHelperClass.Sfera.SprawdzHaslo(sLogin, HasloUsera);
 
                     if (!bCzyIstnieje)
@@ -533,14 +525,14 @@ namespace DlaNexo_WPF.ViewModels
             Cursor = Cursors.Wait;
             try
             {
-                using (SqlConnection conString = new SqlConnection())
+                using (SqlConnection conn = new SqlConnection())
                 {
-                    conString.ConnectionString = ZrobDBConnString("");
-                    conString.Open();
+                    conn.ConnectionString = ZrobDBConnString("");
+                    conn.Open();
                     ServerBadgeWysokosc = 20;
                     ServerBadgeType = BadgeType.Success;
                     messageServer = "Nawiązano połączenie z bazą SQL";
-                    conString.Close();
+                    conn.Close();
                 }
             }
             catch (Exception ex)
@@ -561,7 +553,7 @@ namespace DlaNexo_WPF.ViewModels
         {
             try
             {
-                string DBConnString = ZrobDBConnString($"{Podmiot}");
+                string DBConnString = ZrobDBConnString(Podmiot);
                 string folder = Pomocne.Nexo.DajDeploymentName((Podmiot.Length > 0 ? Podmiot : ""),
                     DBConnString);
                 KopiowanieBinariow.Kopiuj(folder);
@@ -588,13 +580,13 @@ namespace DlaNexo_WPF.ViewModels
                 {
                     Podmioty.Clear();
 
-                    using (SqlConnection masterconnString = new SqlConnection(ZrobDBConnString("")))
+                    using (SqlConnection masterConn = new SqlConnection(ZrobDBConnString("")))
                     {
-                        masterconnString.Open();
+                        masterConn.Open();
 
                         using (SqlCommand sqlCommand = new SqlCommand(
                             "SELECT name FROM master.dbo.sysdatabases WHERE databasepropertyex( name, 'status' ) = 'ONLINE'",
-                            masterconnString))
+                            masterConn))
                         {
                             using (SqlDataReader reader = sqlCommand.ExecuteReader())
                             {
@@ -602,13 +594,13 @@ namespace DlaNexo_WPF.ViewModels
                                 {
                                     string sBase = reader["name"].ToString();
 
-                                    using (SqlConnection conString = new SqlConnection(ZrobTestConnString(sBase)))
+                                    using (SqlConnection conn = new SqlConnection(ZrobTestConnString(sBase)))
                                     {
                                         //Dodatkowe sprawdzenie czy baza zawiera Nexo
                                         try
                                         {
-                                            conString.Open();
-                                            using (SqlCommand command = new SqlCommand("SELECT Name, VersionMajor, VersionMinor, VersionBuild, VersionRevision FROM InsLauncher.InstalledProducts", conString))
+                                            conn.Open();
+                                            using (SqlCommand command = new SqlCommand("SELECT Name, VersionMajor, VersionMinor, VersionBuild, VersionRevision FROM InsLauncher.InstalledProducts", conn))
                                             {
                                                 using (SqlDataReader dataReader = command.ExecuteReader())
                                                 {
@@ -737,11 +729,11 @@ namespace DlaNexo_WPF.ViewModels
             Uzytkownicy.Clear();
             try
             {
-                using (SqlConnection conString = new SqlConnection(ZrobConnStringNexo()))
+                using (SqlConnection conn = new SqlConnection(ZrobConnStringNexo()))
                 {
-                    conString.Open();
+                    conn.Open();
 
-                    using (SqlCommand command = new SqlCommand(sqlCommand, conString))
+                    using (SqlCommand command = new SqlCommand(sqlCommand, conn))
                     {
                         using (SqlDataReader dataReader = command.ExecuteReader())
                         {
