@@ -143,7 +143,6 @@ namespace InsERT.Moria.ModelDanych
     public class PozycjaCennika : Encja
     {
         public Cennik Cennik { get; set; }
-        public int? DomyslneWyliczajPozycjeWedlug { get; set; }
         public Waluta WalutaCenyBazowej { get; set; }
         public decimal CenaKalkulacyjna { get; set; }
         public decimal SzacowanyKoszt { get; set; }
@@ -153,7 +152,6 @@ namespace InsERT.Moria.ModelDanych
         public decimal Zysk { get; set; }
         public decimal Narzut { get; set; }
         public decimal Marza { get; set; }
-        public decimal? ParametrKalkulacyjny { get; set; }
     }
 
     public class Podmiot : Encja

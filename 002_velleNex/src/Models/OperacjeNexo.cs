@@ -41,7 +41,7 @@ namespace velleNex.Models
         {              
             bool bRetWynik = false;
             InsERT.Moria.Sfera.Uchwyt oUchwyt = NexoHelperClass.Core.NexoHelperClass.Sfera;
-            ParametryClass p1003 = Views.PropertyMapping.Parametry;
+            ParametryClass parametry = Views.PropertyMapping.Parametry;
             sWynik = "";              
             InsERT.Moria.Asortymenty.IAsortyment oTw = null;  
             try
@@ -92,7 +92,7 @@ namespace velleNex.Models
                 bool TowarIstnieje = false;
 
                 // Przejscie na wyszukuj po kodzie towaru
-                if (p1003.WyszukajPoSymbolu == true)
+                if (parametry.WyszukajPoSymbolu == true)
                 {
                     // This lookup only answers whether the item exists, so the object is disposed
                     // at once. The update branch below fetches it again.
@@ -103,7 +103,7 @@ namespace velleNex.Models
                 }
 
                 // Przejscie na wyszukiwanie po podstawowym kodzie kreskowym
-                if (p1003.WyszykujPoPodstawowymKodzieKreskowym == true)
+                if (parametry.WyszykujPoPodstawowymKodzieKreskowym == true)
                 {
                     try
                     {
@@ -119,7 +119,7 @@ namespace velleNex.Models
                 }
 
                 // Przejscie na wyszukiwanie po kodzie kreskowym
-                if (p1003.WyszykujPoKodzieKreskowym == true)
+                if (parametry.WyszykujPoKodzieKreskowym == true)
                 {
                     try
                     {
@@ -203,7 +203,7 @@ namespace velleNex.Models
                         // last enabled mode supplies the item. If no enabled mode finds one, oTw
                         // stays null. The first member access on it below then throws, and the
                         // outer handler counts the row as skipped.
-                        if (p1003.WyszukajPoSymbolu == true)
+                        if (parametry.WyszukajPoSymbolu == true)
                         {
                             // This object is not disposed here. It stays in use as oTw until it is
                             // saved at the end of the method, and the finally block disposes it.
@@ -211,7 +211,7 @@ namespace velleNex.Models
                             sWynik = String.Format("{0} {1} - ", "Aktualizowanie", sWyszukujPo);
                         }
 
-                        if (p1003.WyszykujPoPodstawowymKodzieKreskowym == true)
+                        if (parametry.WyszykujPoPodstawowymKodzieKreskowym == true)
                         {
                             // Single throws when no item, or more than one item, has this basic
                             // barcode. The row then fails through the outer handler instead of
@@ -222,7 +222,7 @@ namespace velleNex.Models
                             sWynik = String.Format("{0} {1} - ", "Aktualizowanie", sWyszukujPo);
                         }
 
-                        if (p1003.WyszykujPoKodzieKreskowym == true)
+                        if (parametry.WyszykujPoKodzieKreskowym == true)
                         {
                             try
                             {
@@ -268,7 +268,6 @@ namespace velleNex.Models
                     string sNazwa = "";
                     try
                     {
-                        sNazwa = "";
                         sNazwa = Convert.ToString(dr["Nazwa"]);
                     }
                     catch
@@ -284,7 +283,6 @@ namespace velleNex.Models
                     string sPodzPlat = "";
                     try
                     {
-                        sPodzPlat = "";
                         sPodzPlat = Convert.ToString(dr["PodzielonaPlatnosc"]);
                     }
                     catch
@@ -300,50 +298,45 @@ namespace velleNex.Models
 
                     try
                     {
-                        sPodzPlat = "";
-                        sPodzPlat = Convert.ToString(dr["GrupaJPK1"]);
-                        if (sPodzPlat.Length > 0)
-                            ListaGrupJPK.Add(sPodzPlat);
+                        string sGrupaJPK = Convert.ToString(dr["GrupaJPK1"]);
+                        if (sGrupaJPK.Length > 0)
+                            ListaGrupJPK.Add(sGrupaJPK);
                     }
                     catch
                     { }
 
                     try
                     {
-                        sPodzPlat = "";
-                        sPodzPlat = Convert.ToString(dr["GrupaJPK2"]);
-                        if (sPodzPlat.Length > 0)
-                            ListaGrupJPK.Add(sPodzPlat);
+                        string sGrupaJPK = Convert.ToString(dr["GrupaJPK2"]);
+                        if (sGrupaJPK.Length > 0)
+                            ListaGrupJPK.Add(sGrupaJPK);
                     }
                     catch
                     { }
 
                     try
                     {
-                        sPodzPlat = "";
-                        sPodzPlat = Convert.ToString(dr["GrupaJPK3"]);
-                        if (sPodzPlat.Length > 0)
-                            ListaGrupJPK.Add(sPodzPlat);
+                        string sGrupaJPK = Convert.ToString(dr["GrupaJPK3"]);
+                        if (sGrupaJPK.Length > 0)
+                            ListaGrupJPK.Add(sGrupaJPK);
                     }
                     catch
                     { }
 
                     try
                     {
-                        sPodzPlat = "";
-                        sPodzPlat = Convert.ToString(dr["GrupaJPK4"]);
-                        if (sPodzPlat.Length > 0)
-                            ListaGrupJPK.Add(sPodzPlat);
+                        string sGrupaJPK = Convert.ToString(dr["GrupaJPK4"]);
+                        if (sGrupaJPK.Length > 0)
+                            ListaGrupJPK.Add(sGrupaJPK);
                     }
                     catch
                     { }
 
                     try
                     {
-                        sPodzPlat = "";
-                        sPodzPlat = Convert.ToString(dr["GrupaJPK5"]);
-                        if (sPodzPlat.Length > 0)
-                            ListaGrupJPK.Add(sPodzPlat);
+                        string sGrupaJPK = Convert.ToString(dr["GrupaJPK5"]);
+                        if (sGrupaJPK.Length > 0)
+                            ListaGrupJPK.Add(sGrupaJPK);
                     }
                     catch
                     { }
@@ -355,7 +348,7 @@ namespace velleNex.Models
                             // The mask starts from 0 when the item has none yet or when the option
                             // to remove existing JPK groups is on. Otherwise the groups from the
                             // row are merged into the ones the item already has.
-                            if (oTw.Dane.GrupaAsortymentuJpkVat == null || p1003.AktualizacjaUsunGrupyJpk == true) oTw.Dane.GrupaAsortymentuJpkVat = 0;
+                            if (oTw.Dane.GrupaAsortymentuJpkVat == null || parametry.AktualizacjaUsunGrupyJpk == true) oTw.Dane.GrupaAsortymentuJpkVat = 0;
 
                             for (int i = 0; i < ListaGrupJPK.Count; i++)
                             {
@@ -446,7 +439,7 @@ namespace velleNex.Models
                     // When picture updating is on and the row names at least one picture, all
                     // media documents of the item are removed first. ToList copies the collection
                     // so it is not changed while being enumerated.
-                    if (p1003.AktualizacjaZdjecia == true & (zdjecie1_exist == true | zdjecie2_exist == true | zdjecie3_exist == true | zdjecie4_exist == true | zdjecie5_exist == true)) // zdjecia
+                    if (parametry.AktualizacjaZdjecia == true & (zdjecie1_exist == true | zdjecie2_exist == true | zdjecie3_exist == true | zdjecie4_exist == true | zdjecie5_exist == true)) // zdjecia
                         oTw.MediaDokumenty().ToList().ForEach(z => oTw.MediaDokumenty().Remove(z));
 
                     string sZdjecie1 = "";
@@ -624,7 +617,6 @@ namespace velleNex.Models
                     string sPelnaCharakterystyka = "";
                     try
                     {
-                        sPelnaCharakterystyka = "";
                         sPelnaCharakterystyka = Convert.ToString(dr["PelnaCharakterystyka"]);
                     }
                     catch
@@ -639,7 +631,6 @@ namespace velleNex.Models
                     string sStronaWWW = "";
                     try
                     {
-                        sStronaWWW = "";
                         sStronaWWW = Convert.ToString(dr["StronaWWW"]);
                     }
                     catch
@@ -653,7 +644,6 @@ namespace velleNex.Models
                     string sPKWiU = "";
                     try
                     {
-                        sPKWiU = "";
                         sPKWiU = Convert.ToString(dr["PKWiU"]);
                     }
                     catch
@@ -664,7 +654,6 @@ namespace velleNex.Models
                     string sKodCN = "";
                     try
                     {
-                        sKodCN = "";
                         sKodCN = Convert.ToString(dr["KodCN"]);
                     }
                     catch
@@ -676,7 +665,6 @@ namespace velleNex.Models
 
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne1"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne1 = strTekst;
                     }
@@ -684,7 +672,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne2"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne2 = strTekst;
                     }
@@ -692,7 +679,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne3"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne3 = strTekst;
                     }
@@ -700,7 +686,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne4"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne4 = strTekst;
                     }
@@ -708,7 +693,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne5"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne5 = strTekst;
                     }
@@ -716,7 +700,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne6"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne6 = strTekst;
                     }
@@ -724,7 +707,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne7"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne7 = strTekst;
                     }
@@ -732,7 +714,6 @@ namespace velleNex.Models
                     { }
                     try
                     {
-                        strTekst = "";
                         strTekst = Convert.ToString(dr["PoleWlasne8"]);
                         if (strTekst.Length > 0) oTw.Dane.PolaWlasne.PoleWlasne8 = strTekst;
                     }
@@ -805,7 +786,7 @@ namespace velleNex.Models
                                                 // the later attempts.
                                                 if (poleWlasne.JestReferencjaDoSlownika && poleWlasne.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.SlownikSystemowy) // Referencja do słownika systemowego
                                                 {
-                                                    bool slowad_slownik_systemowy = false;
+                                                    bool ustawiono_slownik_systemowy = false;
                                                     try
                                                     {
                                                         List<Magazyn> lista_magazynowSystemowy = accessorPolWlasnychAsortyment.PobierzWartosciTypuSlownikSystemowyMagazynow(tab[0]).ToList();
@@ -815,30 +796,30 @@ namespace velleNex.Models
                                                         // setter.
                                                         int magazynySystemowy = lista_magazynowSystemowy.Where(x => x.Nazwa.ToLower() == tab[1].ToLower() || x.Symbol.ToLower() == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
                                                         accessorPolWlasnychAsortyment.UstawWartoscTypuSlownikSystemowyMagazynow(tab[0], magazynySystemowy);
-                                                        slowad_slownik_systemowy = true;
+                                                        ustawiono_slownik_systemowy = true;
                                                     }
                                                     catch
                                                     { }
                                                     try
                                                     {
-                                                        if (slowad_slownik_systemowy == false)
+                                                        if (ustawiono_slownik_systemowy == false)
                                                         {
                                                             List<Waluta> lista_walutaSystemowy = accessorPolWlasnychAsortyment.PobierzWartosciTypuSlownikSystemowyWalut(tab[0]).ToList();
                                                             var walutaSystemowy = lista_walutaSystemowy.Where(x => x.Symbol.ToLower() == tab[1].ToLower() || x.Nazwa.ToLower() == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
                                                             accessorPolWlasnychAsortyment.UstawWartoscTypuSlownikSystemowyWalut(tab[0], walutaSystemowy);
-                                                            slowad_slownik_systemowy = true;
+                                                            ustawiono_slownik_systemowy = true;
                                                         }
                                                     }
                                                     catch
                                                     { }
                                                     try
                                                     {
-                                                        if (slowad_slownik_systemowy == false)
+                                                        if (ustawiono_slownik_systemowy == false)
                                                         {
                                                             List<RachunekBankowy> lista_rachunekBank = accessorPolWlasnychAsortyment.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(tab[0]).ToList();
                                                             int rachBankSystemowy = lista_rachunekBank.Where(x => x.Opis.ToLower() == tab[1].ToLower() || x.Nazwa.ToLower() == tab[1].ToLower()).Select(x => x.Id).FirstOrDefault();
                                                             accessorPolWlasnychAsortyment.UstawWartoscTypuSlownikSystemowyRachunkowBankowych(tab[0], rachBankSystemowy);
-                                                            slowad_slownik_systemowy = true;
+                                                            ustawiono_slownik_systemowy = true;
                                                         }
                                                     }
                                                     catch
@@ -938,7 +919,6 @@ namespace velleNex.Models
                     string sStawkaVatSprz = "";
                     try
                     {
-                        sStawkaVatSprz = "";
                         sStawkaVatSprz = Convert.ToString(dr["StawkaVatSprzedazy"]);
                     }
                     catch
@@ -965,7 +945,6 @@ namespace velleNex.Models
                     string sStawkaVatZakup = "";
                     try
                     {
-                        sStawkaVatZakup = "";
                         sStawkaVatZakup = Convert.ToString(dr["StawkaVatZakupu"]);
                     }
                     catch
@@ -1068,14 +1047,14 @@ namespace velleNex.Models
                         if (!string.IsNullOrEmpty(PoKKraw) || !string.IsNullOrEmpty(DoKKraw) || !string.IsNullOrEmpty(Symbol) || !string.IsNullOrEmpty(Nazwa) || !string.IsNullOrEmpty(NazwaUF) || !string.IsNullOrEmpty(typJm) || !string.IsNullOrEmpty(OBJtowaru) || !string.IsNullOrEmpty(Masa_towaru) || !string.IsNullOrEmpty(Wysokosc_towaru) || !string.IsNullOrEmpty(Szerokosc_towaru) || !string.IsNullOrEmpty(Dlugosc_towaru))
                         {
 
-                            InsERT.Moria.ModelDanych.JednostkaMiary jendostkaPodstawowaJM = null;
+                            InsERT.Moria.ModelDanych.JednostkaMiary jednostkaPodstawowaJM = null;
                             if (!string.IsNullOrEmpty(Symbol))
                             {
                                 // A unit missing from the unit register is created only when
                                 // DodawajNowaJM is on. Without it, an unknown symbol leaves the
                                 // item's units as they are.
-                                jendostkaPodstawowaJM = oRecJM.Dane.WyszukajPoSymbolu(Symbol);
-                                if (jendostkaPodstawowaJM == null && p1003.DodawajNowaJM == true)
+                                jednostkaPodstawowaJM = oRecJM.Dane.WyszukajPoSymbolu(Symbol);
+                                if (jednostkaPodstawowaJM == null && parametry.DodawajNowaJM == true)
                                 {
                                     using (InsERT.Moria.Asortymenty.IJednostkaMiary jObiektNewJm = oRecJM.Utworz())
                                     {
@@ -1091,16 +1070,16 @@ namespace velleNex.Models
                                         {
                                             Rozszerzenia.WypiszBledy(jObiektNewJm);
                                         }
-                                        jendostkaPodstawowaJM = jObiektNewJm.Dane;
+                                        jednostkaPodstawowaJM = jObiektNewJm.Dane;
                                     }
                                 }
 
                                 // A unit with this symbol already on the item is reused. Only when
                                 // it is absent is the found or created unit set as the item's
                                 // basic unit.
-                                var jednoskaMiar = oTw.Dane.JednostkiMiar.Where(j => j.JednostkaMiary.Symbol == Symbol).FirstOrDefault();
-                                if (jednoskaMiar == null && jendostkaPodstawowaJM != null) jednoskaMiar = oTw.JednostkiMiary.UstawPodstawowaJednostkeMiary(jendostkaPodstawowaJM);
-                                if (jednoskaMiar != null)
+                                var jednostkaMiar = oTw.Dane.JednostkiMiar.Where(j => j.JednostkaMiary.Symbol == Symbol).FirstOrDefault();
+                                if (jednostkaMiar == null && jednostkaPodstawowaJM != null) jednostkaMiar = oTw.JednostkiMiary.UstawPodstawowaJednostkeMiary(jednostkaPodstawowaJM);
+                                if (jednostkaMiar != null)
                                 {
                                     if (!string.IsNullOrEmpty(PoKKraw))
                                     {
@@ -1123,15 +1102,15 @@ namespace velleNex.Models
                                         if (juzIstnieje == null)
                                             oTw.Dane.PodstawowaJednostkaMiaryAsortymentu.Asortyment.PodstawowaJednostkaMiaryAsortymentu.KodyKreskowe.Add(kod_kreskowy);
                                     }
-                                    if (!string.IsNullOrEmpty(OBJtowaru)) jednoskaMiar.Objetosc = ZamienStringNaDecimal(OBJtowaru);
-                                    if (!string.IsNullOrEmpty(Masa_towaru)) jednoskaMiar.Masa = ZamienStringNaDecimal(Masa_towaru);
-                                    if (!string.IsNullOrEmpty(Wysokosc_towaru)) jednoskaMiar.RozmiarWysokosc = ZamienStringNaDecimal(Wysokosc_towaru);
-                                    if (!string.IsNullOrEmpty(Szerokosc_towaru)) jednoskaMiar.RozmiarSzerokosc = ZamienStringNaDecimal(Szerokosc_towaru);
-                                    if (!string.IsNullOrEmpty(Dlugosc_towaru)) jednoskaMiar.RozmiarDlugosc = ZamienStringNaDecimal(Dlugosc_towaru);
+                                    if (!string.IsNullOrEmpty(OBJtowaru)) jednostkaMiar.Objetosc = ZamienStringNaDecimal(OBJtowaru);
+                                    if (!string.IsNullOrEmpty(Masa_towaru)) jednostkaMiar.Masa = ZamienStringNaDecimal(Masa_towaru);
+                                    if (!string.IsNullOrEmpty(Wysokosc_towaru)) jednostkaMiar.RozmiarWysokosc = ZamienStringNaDecimal(Wysokosc_towaru);
+                                    if (!string.IsNullOrEmpty(Szerokosc_towaru)) jednostkaMiar.RozmiarSzerokosc = ZamienStringNaDecimal(Szerokosc_towaru);
+                                    if (!string.IsNullOrEmpty(Dlugosc_towaru)) jednostkaMiar.RozmiarDlugosc = ZamienStringNaDecimal(Dlugosc_towaru);
                                     // Any dimension makes the unit with symbol "m" the unit of
                                     // size. If that unit is not in the register, null is assigned.
                                     if (!string.IsNullOrEmpty(Wysokosc_towaru) || !string.IsNullOrEmpty(Szerokosc_towaru) || !string.IsNullOrEmpty(Dlugosc_towaru))
-                                        jednoskaMiar.JednostkaMiaryRozmiaru = oRecJM.Dane.WyszukajPoSymbolu("m");
+                                        jednostkaMiar.JednostkaMiaryRozmiaru = oRecJM.Dane.WyszukajPoSymbolu("m");
                                 }
                             }
                             else
@@ -1253,7 +1232,7 @@ namespace velleNex.Models
                         {
                             var podstawowa_jm = oTw.JednostkiMiary.PobierzPodstawowaJednostkaMiary();
                             var dodatkowyJednostkaMiary = oRecJM.Dane.WyszukajPoSymbolu(DodatSymbol);
-                            if (dodatkowyJednostkaMiary == null && p1003.DodawajNowaJM == true)
+                            if (dodatkowyJednostkaMiary == null && parametry.DodawajNowaJM == true)
                             {
                                 using (InsERT.Moria.Asortymenty.IJednostkaMiary jObiektNewJm = oRecJM.Utworz())
                                 {
@@ -1320,57 +1299,54 @@ namespace velleNex.Models
                     { }
 
                     // Przejscie na cena ewidencyjna
-                    string sPetla = "";
+                    string sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["CenaEwidencyjna"]);
+                        sWartosc = Convert.ToString(dr["CenaEwidencyjna"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         // This parse is outside any try block. Unparseable text fails the whole
                         // row through the outer handler.
-                        oTw.Dane.CenaEwidencyjna = Convert.ToDecimal(sPetla.Replace(".", ","));
+                        oTw.Dane.CenaEwidencyjna = Convert.ToDecimal(sWartosc.Replace(".", ","));
                     }
 
                     // przejscie na waluta ewidencyjna
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["WalutaEwidencyjna"]);
+                        sWartosc = Convert.ToString(dr["WalutaEwidencyjna"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         // A currency that cannot be found falls back to PLN.
-                        Waluta oWaluta = ZnajdzWalute(sPetla);
+                        Waluta oWaluta = ZnajdzWalute(sWartosc);
                         if (oWaluta != null) oTw.Dane.WalutaCenyEwidencyjnej = oWaluta;
                         else oTw.Dane.WalutaCenyEwidencyjnej = oDaneDomyslneWaluty.PLN;
                     }
 
                     // Przejscie na grupe asortymentu
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["GrupaAsortymentu"]);
+                        sWartosc = Convert.ToString(dr["GrupaAsortymentu"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        InsERT.Moria.Asortymenty.IGrupaAsortymentu grupaAsortymentu = oRecGrupaTowarow.Znajdz(sPetla);
+                        InsERT.Moria.Asortymenty.IGrupaAsortymentu grupaAsortymentu = oRecGrupaTowarow.Znajdz(sWartosc);
                         // Group creation is governed by the import parameter DodawanieGrup. A
                         // missing group is left unset when creation is off.
-                        if (grupaAsortymentu == null && p1003.DodawanieGrup == true)
+                        if (grupaAsortymentu == null && parametry.DodawanieGrup == true)
                         {
                             using (InsERT.Moria.Asortymenty.IGrupaAsortymentu nowaGrupaAsortymentu = oRecGrupaTowarow.Utworz())
                             {
-                                nowaGrupaAsortymentu.Dane.Nazwa = sPetla;
+                                nowaGrupaAsortymentu.Dane.Nazwa = sWartosc;
                                 if (!nowaGrupaAsortymentu.Zapisz())
                                 {
                                     Rozszerzenia.WypiszBledy(nowaGrupaAsortymentu);
@@ -1390,28 +1366,27 @@ namespace velleNex.Models
                     // When feature updating is on, all features are cleared even if every Cecha
                     // column is empty. ToList copies the collection so it is not changed while
                     // being enumerated.
-                    if (p1003.AktualizacjaCechy == true) oTw.Dane.Cechy.ToList().ForEach(z => oTw.Dane.Cechy.Remove(z)); // czyszczenie cech
+                    if (parametry.AktualizacjaCechy == true) oTw.Dane.Cechy.ToList().ForEach(z => oTw.Dane.Cechy.Remove(z)); // czyszczenie cech
 
                     // Przejscie na Cechy
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["Cecha_1"]);
+                        sWartosc = Convert.ToString(dr["Cecha_1"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
+                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sWartosc);
                         // Feature creation is governed by the import parameter DodawanieCechy. A
                         // missing feature is left out when creation is off. The same pattern
                         // repeats for Cecha_2 to Cecha_5.
-                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
+                        if (cecha_Asortymentu == null && parametry.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
-                                nowaCecha_Asortymentu.Dane.Nazwa = sPetla;
+                                nowaCecha_Asortymentu.Dane.Nazwa = sWartosc;
                                 if (!nowaCecha_Asortymentu.Zapisz())
                                 {
                                     Rozszerzenia.WypiszBledy(nowaCecha_Asortymentu);
@@ -1426,22 +1401,21 @@ namespace velleNex.Models
                         }
                     }
 
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["Cecha_2"]);
+                        sWartosc = Convert.ToString(dr["Cecha_2"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
+                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sWartosc);
+                        if (cecha_Asortymentu == null && parametry.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
-                                nowaCecha_Asortymentu.Dane.Nazwa = sPetla;
+                                nowaCecha_Asortymentu.Dane.Nazwa = sWartosc;
                                 if (!nowaCecha_Asortymentu.Zapisz())
                                 {
                                     Rozszerzenia.WypiszBledy(nowaCecha_Asortymentu);
@@ -1456,22 +1430,21 @@ namespace velleNex.Models
                         }
                     }
 
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["Cecha_3"]);
+                        sWartosc = Convert.ToString(dr["Cecha_3"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
+                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sWartosc);
+                        if (cecha_Asortymentu == null && parametry.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
-                                nowaCecha_Asortymentu.Dane.Nazwa = sPetla;
+                                nowaCecha_Asortymentu.Dane.Nazwa = sWartosc;
                                 if (!nowaCecha_Asortymentu.Zapisz())
                                 {
                                     Rozszerzenia.WypiszBledy(nowaCecha_Asortymentu);
@@ -1486,22 +1459,21 @@ namespace velleNex.Models
                         }
                     }
 
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["Cecha_4"]);
+                        sWartosc = Convert.ToString(dr["Cecha_4"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
+                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sWartosc);
+                        if (cecha_Asortymentu == null && parametry.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
-                                nowaCecha_Asortymentu.Dane.Nazwa = sPetla;
+                                nowaCecha_Asortymentu.Dane.Nazwa = sWartosc;
                                 if (!nowaCecha_Asortymentu.Zapisz())
                                 {
                                     Rozszerzenia.WypiszBledy(nowaCecha_Asortymentu);
@@ -1516,22 +1488,21 @@ namespace velleNex.Models
                         }
                     }
 
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["Cecha_5"]);
+                        sWartosc = Convert.ToString(dr["Cecha_5"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sPetla);
-                        if (cecha_Asortymentu == null && p1003.DodawanieCechy == true)
+                        InsERT.Moria.Asortymenty.ICechaAsortymentu cecha_Asortymentu = oRecCecha.Znajdz(sWartosc);
+                        if (cecha_Asortymentu == null && parametry.DodawanieCechy == true)
                         {
                             using (InsERT.Moria.Asortymenty.ICechaAsortymentu nowaCecha_Asortymentu = oRecCecha.Utworz())
                             {
-                                nowaCecha_Asortymentu.Dane.Nazwa = sPetla;
+                                nowaCecha_Asortymentu.Dane.Nazwa = sWartosc;
                                 if (!nowaCecha_Asortymentu.Zapisz())
                                 {
                                     Rozszerzenia.WypiszBledy(nowaCecha_Asortymentu);
@@ -1549,19 +1520,19 @@ namespace velleNex.Models
                     // Aktualizacja minimalnego stanu magazynowego
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["IloscMinimalna"]);
+                        sWartosc = "";
+                        sWartosc = Convert.ToString(dr["IloscMinimalna"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         // The same minimum stock is set for every warehouse in the system. Text
                         // that decimal.TryParse cannot read under the current culture is ignored.
                         IList<Magazyn> magazyny = oUchwyt.PodajObiektTypu<InsERT.Moria.ModelOrganizacyjny.IMagazyny>().Dane.Wszystkie().ToList();
                         foreach (Magazyn magazyn in magazyny)
                         {
-                            bool ok = decimal.TryParse(sPetla, out decimal wartosc_liczbowa);
+                            bool ok = decimal.TryParse(sWartosc, out decimal wartosc_liczbowa);
                             if (ok)
                             {
                                 oTw.UstawStanMinimalny(magazyn, wartosc_liczbowa);
@@ -1572,18 +1543,18 @@ namespace velleNex.Models
                     // Aktualizacja optymalnego stanu magazynowego
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["IloscOptymalna"]);
+                        sWartosc = "";
+                        sWartosc = Convert.ToString(dr["IloscOptymalna"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         // The optimal stock level, like the minimum, is set for every warehouse.
                         IList<Magazyn> magazyny = oUchwyt.PodajObiektTypu<InsERT.Moria.ModelOrganizacyjny.IMagazyny>().Dane.Wszystkie().ToList();
                         foreach (Magazyn magazyn in magazyny)
                         {
-                            bool ok = decimal.TryParse(sPetla, out decimal wartosc_liczbowa);
+                            bool ok = decimal.TryParse(sWartosc, out decimal wartosc_liczbowa);
                             if (ok)
                             {
                                 oTw.UstawStanOptymalny(magazyn, wartosc_liczbowa);
@@ -1592,80 +1563,75 @@ namespace velleNex.Models
                     }
 
                     // Przejscie na uwagi
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["Uwagi"]);
+                        sWartosc = Convert.ToString(dr["Uwagi"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
-                        oTw.Dane.Uwagi = sPetla;
+                        oTw.Dane.Uwagi = sWartosc;
                     }
 
                     // Przejscie na sprzedaż mobilna
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["DoSprzedazyMobilnej"]);
+                        sWartosc = Convert.ToString(dr["DoSprzedazyMobilnej"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         bool ok = false;
                         // bool.TryParse accepts only "true" or "false" in any case. Unlike
                         // ZamienStringNaBool, "1" is ignored and leaves the flag as it is. The
                         // same applies to the next three flags.
-                        if (bool.TryParse(sPetla, out ok) == true) oTw.Dane.SprzedazMobilna = ok;
+                        if (bool.TryParse(sWartosc, out ok) == true) oTw.Dane.SprzedazMobilna = ok;
                     }
 
                     // Przejscie na sklep internetowy
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["DoSklepuInternetowego"]);
+                        sWartosc = Convert.ToString(dr["DoSklepuInternetowego"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         bool ok = false;
-                        if (bool.TryParse(sPetla, out ok) == true) oTw.Dane.SklepInternetowy = ok;
+                        if (bool.TryParse(sWartosc, out ok) == true) oTw.Dane.SklepInternetowy = ok;
                     }
 
                     // Przejscie na serwis aukcyjny
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["DoSerwisuAukyjnego"]);
+                        sWartosc = Convert.ToString(dr["DoSerwisuAukyjnego"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         bool ok = false;
-                        if (bool.TryParse(sPetla, out ok) == true) oTw.Dane.SerwisAukcyjny = ok;
+                        if (bool.TryParse(sWartosc, out ok) == true) oTw.Dane.SerwisAukcyjny = ok;
                     }
 
                     // Przejscie na wyświetlaj komunikat
-                    sPetla = "";
+                    sWartosc = "";
                     try
                     {
-                        sPetla = "";
-                        sPetla = Convert.ToString(dr["WyswietlajKomunikat"]);
+                        sWartosc = Convert.ToString(dr["WyswietlajKomunikat"]);
                     }
                     catch
                     { }
-                    if (sPetla.Length > 0)
+                    if (sWartosc.Length > 0)
                     {
                         bool ok = false;
-                        if (bool.TryParse(sPetla, out ok) == true) oTw.Dane.WyswietlajKomunikat = ok;
+                        if (bool.TryParse(sWartosc, out ok) == true) oTw.Dane.WyswietlajKomunikat = ok;
                     }
 
                     string DostawcaP = "";
@@ -1722,7 +1688,7 @@ namespace velleNex.Models
                             if (dost == null) dost = oUchwyt.PodajObiektTypu<InsERT.Moria.Klienci.IPodmioty>().Dane.Wszystkie().ToList().Where(x => x.Id.ToString() == DostawcaP).FirstOrDefault();
                             if (dost != null)
                             {
-                                if (p1003.AktualizacjaDostawcy == true)
+                                if (parametry.AktualizacjaDostawcy == true)
                                 {
                                     // When supplier updating is on, the item's existing link to
                                     // this partner is removed before it is added again, so the
@@ -1801,7 +1767,7 @@ namespace velleNex.Models
                             if (dost == null) dost = oUchwyt.PodajObiektTypu<InsERT.Moria.Klienci.IPodmioty>().Dane.Wszystkie().ToList().Where(x => x.Id.ToString() == Dostawca).FirstOrDefault();
                             if (dost != null)
                             {
-                                if (p1003.AktualizacjaDostawcy == true)
+                                if (parametry.AktualizacjaDostawcy == true)
                                 {
                                     InsERT.Moria.ModelDanych.Podmiot kh_Dostawa_akt = oTw.Dane.Dostawcy().ToList().Where(x => x.Podmiot.Id == dost.Id).Select(x => x.Podmiot).FirstOrDefault();
                                     if (kh_Dostawa_akt != null) oTw.Dostawcy.Usun(kh_Dostawa_akt);
@@ -1877,7 +1843,7 @@ namespace velleNex.Models
                             {
                                 // The current maker is removed only when that option is on and the
                                 // item already has a maker with a partner.
-                                if (p1003.AktualizacjaUsunProducenta == true && oTw.Dane.Producent() != null && oTw.Dane.Producent().Podmiot != null) oTw.Producent.Usun();
+                                if (parametry.AktualizacjaUsunProducenta == true && oTw.Dane.Producent() != null && oTw.Dane.Producent().Podmiot != null) oTw.Producent.Usun();
                                 var producentP = oTw.Producent.Ustaw(dost, null);
                                 if (producentP != null)
                                 {
@@ -1946,7 +1912,7 @@ namespace velleNex.Models
                             if (dost == null) dost = oUchwyt.PodajObiektTypu<InsERT.Moria.Klienci.IPodmioty>().Dane.Wszystkie().ToList().Where(x => x.Id.ToString() == Odbiorca).FirstOrDefault();
                             if (dost != null)
                             {
-                                if (p1003.AktualizacjaUsunOdbiorce == true)
+                                if (parametry.AktualizacjaUsunOdbiorce == true)
                                 {
                                     var odb = oTw.Dane.Odbiorcy().Where(x => x.Podmiot.Id == dost.Id).Select(x => x.Podmiot).FirstOrDefault();
                                     if (odb != null) oTw.Odbiorcy.Usun(odb);
@@ -1979,7 +1945,7 @@ namespace velleNex.Models
                         var cennikiList = oUchwyt.PodajObiektTypu<InsERT.Moria.CennikiICeny.ICenniki>().Dane.Wszystkie().ToList();
                         for (int i = 0; i < cennikiList.Count; i++)
                         {
-                            sPetla = "";
+                            sWartosc = "";
                             // Each part starts with "|", so a record always splits into 10 parts
                             // even when a column is missing. For example:
                             // "Cennik_detaliczny|PLN||||||99,00||". tab[0] is the title, and
@@ -1998,13 +1964,13 @@ namespace velleNex.Models
                             bool istnieje = false;
                             try
                             {
-                                sPetla = cennikiList[i].Tytul.Replace(" ", "_");
+                                sWartosc = cennikiList[i].Tytul.Replace(" ", "_");
                             }
                             catch
                             { }
                             try
                             {
-                                string nazwa_kolumny_Waluta = sPetla + "_Waluta";
+                                string nazwa_kolumny_Waluta = sWartosc + "_Waluta";
                                 walutaSTR += dr[nazwa_kolumny_Waluta].ToString();
                                 istnieje = true;
                             }
@@ -2012,7 +1978,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_PodstawaKalkulacji = sPetla + "_PodstawaKalkulacji";
+                                string nazwa_kolumny_PodstawaKalkulacji = sWartosc + "_PodstawaKalkulacji";
                                 podstKalk += dr[nazwa_kolumny_PodstawaKalkulacji].ToString();
                                 istnieje = true;
                             }
@@ -2020,7 +1986,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_Koszt = sPetla + "_Koszt";
+                                string nazwa_kolumny_Koszt = sWartosc + "_Koszt";
                                 koszt += dr[nazwa_kolumny_Koszt].ToString();
                                 istnieje = true;
                             }
@@ -2028,7 +1994,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_Zysk = sPetla + "_Zysk";
+                                string nazwa_kolumny_Zysk = sWartosc + "_Zysk";
                                 zysk += dr[nazwa_kolumny_Zysk].ToString();
                                 istnieje = true;
                             }
@@ -2036,7 +2002,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_Narzut = sPetla + "_Narzut";
+                                string nazwa_kolumny_Narzut = sWartosc + "_Narzut";
                                 narzut += dr[nazwa_kolumny_Narzut].ToString();
                                 istnieje = true;
                             }
@@ -2044,7 +2010,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_Marza = sPetla + "_Marza";
+                                string nazwa_kolumny_Marza = sWartosc + "_Marza";
                                 marza += dr[nazwa_kolumny_Marza].ToString();
                                 istnieje = true;
                             }
@@ -2052,7 +2018,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_CenaNetto = sPetla + "_CenaNetto";
+                                string nazwa_kolumny_CenaNetto = sWartosc + "_CenaNetto";
                                 cenaNetto += dr[nazwa_kolumny_CenaNetto].ToString();
                                 istnieje = true;
                             }
@@ -2060,7 +2026,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_CenaBrutto = sPetla + "_CenaBrutto";
+                                string nazwa_kolumny_CenaBrutto = sWartosc + "_CenaBrutto";
                                 cenaBrutto += dr[nazwa_kolumny_CenaBrutto].ToString();
                                 istnieje = true;
                             }
@@ -2068,7 +2034,7 @@ namespace velleNex.Models
                             { }
                             try
                             {
-                                string nazwa_kolumny_Rabat = sPetla + "_Rabat";
+                                string nazwa_kolumny_Rabat = sWartosc + "_Rabat";
                                 rabat += dr[nazwa_kolumny_Rabat].ToString();
                                 istnieje = true;
                             }
@@ -2079,7 +2045,7 @@ namespace velleNex.Models
                             // sheet, even if all its cells are empty.
                             if (istnieje == true)
                             {
-                                var rekord_cennika = sPetla + walutaSTR + podstKalk + koszt + zysk + narzut + marza + cenaNetto + cenaBrutto + rabat;
+                                var rekord_cennika = sWartosc + walutaSTR + podstKalk + koszt + zysk + narzut + marza + cenaNetto + cenaBrutto + rabat;
                                 cenniki.Add(rekord_cennika);
                             }
                         }
@@ -2103,7 +2069,6 @@ namespace velleNex.Models
                                     {
                                         try
                                         {
-                                            int? przelJakiej = zcen.Dane.DomyslneWyliczajPozycjeWedlug;
                                             if (!string.IsNullOrEmpty(tab[1]))
                                                 zcen.Dane.WalutaCenyBazowej = ZnajdzWalute(tab[1]);
                                             if (!string.IsNullOrEmpty(tab[2]))
@@ -2142,8 +2107,6 @@ namespace velleNex.Models
                                                 Rozszerzenia.WypiszBledy(zcen);
                                                 sWynik += " Nie zaktualizowano cennika. Błąd:\n" + Rozszerzenia.getBledy();
                                             }
-
-                                            var x = zcen.Dane.ParametrKalkulacyjny;
                                         }
                                         catch (Exception ex)
                                         {
@@ -2275,10 +2238,7 @@ namespace velleNex.Models
             { }
             return zwrot;
         }
-        /// <summary>
-        /// Although declared as an extension method, it is called here as a plain static method.
-        /// </summary>
-        private static int ZamienStringNaGTU(this string wartosc)
+        private static int ZamienStringNaGTU(string wartosc)
         {
             int zwrot = 0;
             try

@@ -1,9 +1,0 @@
-namespace velleNex.Models
-{
-    /// <summary>
-    /// Tworzona przy każdym imporcie; nie ma jeszcze członków.
-    /// </summary>
-    public class BinClass
-    {
-    }
-}
