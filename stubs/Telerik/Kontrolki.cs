@@ -23,10 +23,6 @@ namespace Telerik.Windows.Controls
     public class RadMenuItem : MenuItem
     {
     }
-
-    public class RadWizard : Control
-    {
-    }
 }
 
 namespace Telerik.Windows.Controls.Badge

@@ -141,16 +141,13 @@ namespace velleNex.Models
 
         /// <summary>
         /// The choices always come from a new ListOfColumns, so columns loaded after the grid was
-        /// built still show up. Any exception, including a null context, returns the base result,
-        /// which gives no list.
+        /// built still show up. Any exception returns the base result, which gives no list.
         /// </summary>
         public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
             try
             {
-                ListOfColumns listOfColumns = new ListOfColumns();
-                ListOfColumns items = context.Instance as ListOfColumns;
-                items = listOfColumns;
+                ListOfColumns items = new ListOfColumns();
                 if (items != null)
                 {
                     return new TypeConverter.StandardValuesCollection(items.Names);
@@ -173,10 +170,9 @@ namespace velleNex.Models
         /// Takes the view model's static list by reference, so Names reflects later changes to that
         /// list. Names is null if the list has not been set yet.
         /// </summary>
-        public      ListOfColumns()
+        public ListOfColumns()
         {
             myNames = ViewModel.PageSelectProperty_ViewModel.ListaKolumn;
-            return;
         }
         [Browsable(false)]
         public System.Collections.Generic.List<string> Names

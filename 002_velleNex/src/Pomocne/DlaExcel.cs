@@ -67,18 +67,17 @@ namespace Pomocne
         {
 
             // A null or empty file name leaves any previous mapping table untouched.
-            if (sFileName != "" && !String.IsNullOrEmpty(sFileName))
+            if (!String.IsNullOrEmpty(sFileName))
             {
-                dtTabelaMapingu = null;
                 dtTabelaMapingu = new System.Data.DataTable("TabelaMapowania");
                 DataColumn dtCol = new DataColumn();
                 
-                dtCol.DataType = System.Type.GetType("System.String");
+                dtCol.DataType = typeof(string);
                 dtCol.ColumnName = "Source";
                 dtTabelaMapingu.Columns.Add(dtCol);
 
                 dtCol = new DataColumn();
-                dtCol.DataType = System.Type.GetType("System.String");
+                dtCol.DataType = typeof(string);
                 dtCol.ColumnName = "Destination";
                 dtTabelaMapingu.Columns.Add(dtCol);
 
@@ -92,7 +91,7 @@ namespace Pomocne
                 foreach (DataColumn dataColumn in dt.Columns)
                 {
                     string sSourceKolumna;
-                    sSourceKolumna = dt.Columns[i].ColumnName.ToString().Trim();
+                    sSourceKolumna = dt.Columns[i].ColumnName.Trim();
 
                     DataRow dtRow = dtTabelaMapingu.NewRow();
                     dtRow["Source"] = sSourceKolumna;
@@ -212,7 +211,7 @@ namespace Pomocne
 
             // A null or empty name yields an empty connection string, which GetSheetNames turns
             // into a null result.
-            if (filename != "" && !String.IsNullOrEmpty(filename))
+            if (!String.IsNullOrEmpty(filename))
             {
                 // tworzenie wszystkiej parametrów ConnectionString
                 props["Provider"] = "Microsoft.ACE.OLEDB.16.0";
@@ -304,7 +303,6 @@ namespace Pomocne
 
                 ds.Tables.Add(dt);
 
-                cmd = null;
                 conn.Close();
                 return ds;
             }
@@ -335,7 +333,6 @@ namespace Pomocne
                 oleda.Fill(dt);
 
 
-                cmd = null;
                 conn.Close();
             }
             return dt;

@@ -127,8 +127,7 @@ namespace velleNex.ViewModel
         {
             get
             {
-                string naglowek = $"  i-ImpAsExl nexo ver {Settings.Default.Wersja} - import asortymentu do Subiekt nexo";
-                return naglowek;
+                return $"  i-ImpAsExl nexo ver {Settings.Default.Wersja} - import asortymentu do Subiekt nexo";
             }
         }
         public ICommand radMenuPolaczenie { get; set; }
@@ -412,16 +411,16 @@ namespace velleNex.ViewModel
                         string[] linStringConn = sConStr.Split(';');
                         // The connection string is read by position, split on ';' with each value
                         // taken after '='. If the first value is "true", segments 1 to 4 supply
-                        // the user, password, server and database for SQL login. Otherwise
+                        // the user, password, database and server for SQL login. Otherwise
                         // segments 2 and 3 are passed with integrated login (third argument true).
                         if (linStringConn[0].Split('=')[1].ToLower() == "true")
                         {
                             string[] UserSQL = linStringConn[1].Split('=');
                             string[] PassSQL = linStringConn[2].Split('=');
-                            string[] ServerName = linStringConn[3].Split('=');
-                            string[] DataBaseSQL = linStringConn[4].Split('=');
+                            string[] DataBaseSQL = linStringConn[3].Split('=');
+                            string[] ServerName = linStringConn[4].Split('=');
 
-                            NexoHelperClass.Core.NexoHelperClass.UruchomSfere(DataBaseSQL[1], ServerName[1], false,  UserSQL[1], PassSQL[1]);
+                            NexoHelperClass.Core.NexoHelperClass.UruchomSfere(ServerName[1], DataBaseSQL[1], false,  UserSQL[1], PassSQL[1]);
                         }
                         else
                         {

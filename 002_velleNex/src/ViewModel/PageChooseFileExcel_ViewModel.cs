@@ -41,10 +41,10 @@ namespace velleNex.ViewModel
             ZapiszProfil = new RelayCommand(ZapiszProfil_Click);
             Wczytaj = new RelayCommand(FinishButton_Click);
 
-            Pomijaj = true;
+            Aktualizuj = true;
             TrwaWczytywanie = false;
-            Visibility1 = Visibility.Hidden;
-            Visibility2 = Visibility.Hidden;
+            WidocznoscMapowania = Visibility.Hidden;
+            WidocznoscPostepu = Visibility.Hidden;
         }
 
         #region Properties
@@ -66,39 +66,39 @@ namespace velleNex.ViewModel
         private PropertyMapping PM = null;
         private List<string> logi = new List<string>();
 
-        private Visibility _vis1;
-        public Visibility Visibility1
+        private Visibility _widocznoscMapowania;
+        public Visibility WidocznoscMapowania
         {
-            get { return _vis1; }
+            get { return _widocznoscMapowania; }
             set
             {
-                _vis1 = value;
-                OnPropertyChanged(nameof(Visibility1));
+                _widocznoscMapowania = value;
+                OnPropertyChanged(nameof(WidocznoscMapowania));
             }
         }
 
-        private Visibility _vis2;
-        public Visibility Visibility2
+        private Visibility _widocznoscPostepu;
+        public Visibility WidocznoscPostepu
         {
-            get { return _vis2; }
+            get { return _widocznoscPostepu; }
             set
             {
-                _vis2 = value;
-                OnPropertyChanged(nameof(Visibility2));
+                _widocznoscPostepu = value;
+                OnPropertyChanged(nameof(WidocznoscPostepu));
             }
         }
 
-        private bool _pomijaj;
+        private bool _aktualizuj;
         /// <summary>
         /// The setter raises no change notification, so a value set from code does not appear in
         /// bound controls. The value is passed to ZapiszKartoteke for every row.
         /// </summary>
-        public bool Pomijaj
+        public bool Aktualizuj
         {
-            get { return _pomijaj; }
+            get { return _aktualizuj; }
             set
             {
-                _pomijaj = value;
+                _aktualizuj = value;
             }
         }
 
@@ -138,11 +138,11 @@ namespace velleNex.ViewModel
             set
             {
                 _valuePB = value;
-                // Reaching the maximum shows Visibility2. When the maximum is 0, setting the value
-                // to 0 also shows it. That is why Wyczysc_Plik hides Visibility2 only after
-                // resetting the bar.
+                // Reaching the maximum shows WidocznoscPostepu. When the maximum is 0, setting
+                // the value to 0 also shows it. That is why Wyczysc_Plik hides WidocznoscPostepu
+                // only after resetting the bar.
                 if (value == MaxProgressBar)
-                    Visibility2 = Visibility.Visible;
+                    WidocznoscPostepu = Visibility.Visible;
                 OnPropertyChanged(nameof(ValueProgressBar));
             }
         }
@@ -229,7 +229,7 @@ namespace velleNex.ViewModel
                             if (pm.DialogResult.HasValue && pm.DialogResult.Value)
                             {
                                 PM = pm;
-                                Visibility1 = Visibility.Visible;
+                                WidocznoscMapowania = Visibility.Visible;
                                 MappingColumns = pm.PropertyMap;
 
                                 // This must come after MappingColumns is assigned, because the
@@ -278,8 +278,8 @@ namespace velleNex.ViewModel
                 MappingColumns = null;
                 MaxProgressBar = 0;
                 ValueProgressBar = 0;
-                Visibility1 = Visibility.Hidden;
-                Visibility2 = Visibility.Hidden;
+                WidocznoscMapowania = Visibility.Hidden;
+                WidocznoscPostepu = Visibility.Hidden;
                 StatusProgressBar = "0/0";
                 SciezkaDoPliku = "Aby wybrać plik Excel kliknij  przycisk \"Wybierz Plik\"";
             }
@@ -326,7 +326,7 @@ namespace velleNex.ViewModel
                                     if (pm.DialogResult.HasValue && pm.DialogResult.Value)
                                     {
                                         PM = pm;
-                                        Visibility1 = Visibility.Visible;
+                                        WidocznoscMapowania = Visibility.Visible;
                                         MappingColumns = pm.PropertyMap;
                                         WyciaganieDanychWgMapingu();
                                     }
@@ -368,15 +368,11 @@ namespace velleNex.ViewModel
                 if (PM != null)
                 {
                     // The dialog receives the current mapping together with the static Parametry
-                    // and dictionaries themselves. The assignments copy references, so the freshly
-                    // created objects are replaced at once.
+                    // and dictionaries themselves, not copies.
                     var pols = new ProfilClass();
                     pols.UstawieniaMapowania = MappingColumns;
-                    pols.Parametry = new ParametryClass();
                     pols.Parametry = PropertyMapping.Parametry;
-                    pols.SlownikCen = new Dictionary<string, CennikObject>();
                     pols.SlownikCen = PageSelectProperty_ViewModel.SlownikCennikow;
-                    pols.SlownikPW = new Dictionary<string, PWObject>();
                     pols.SlownikPW = PageSelectProperty_ViewModel.SlownikPW;
                     var pr = new PropertyMapping(pols);
                     pr.Owner = Application.Current.MainWindow;
@@ -577,12 +573,12 @@ namespace velleNex.ViewModel
                 int licznik = 0;
 
                 // Dane podstawowe
-                foreach (PropertyInfo ZakupName in MappingColumns.GetType().GetProperties())
+                foreach (PropertyInfo PodstawoweName in MappingColumns.GetType().GetProperties())
                 {
                     // Nazwa kolumny wynikowej
-                    string aspole = string.Format(" as [{0}]", ZakupName.Name);
+                    string aspole = string.Format(" as [{0}]", PodstawoweName.Name);
                     // Pobieranie nazwy pola z profilu
-                    string Pole = $"[{ZakupName.GetValue(MappingColumns, null)}]";
+                    string Pole = $"[{PodstawoweName.GetValue(MappingColumns, null)}]";
 
                     // Sprawdzenie czy pole nie jest puste
                     if (!string.IsNullOrEmpty(
@@ -706,12 +702,12 @@ namespace velleNex.ViewModel
                     // Dodawanie jednostek podstawowych
                     try
                     {
-                        foreach (PropertyInfo PodstawowaJednoskaName in MappingColumns.PodstawowaJednostka.GetType().GetProperties())
+                        foreach (PropertyInfo PodstawowaJednostkaName in MappingColumns.PodstawowaJednostka.GetType().GetProperties())
                         {
                             // Nazwa kolumny wynikowej
-                            string aspole = string.Format(" as [{0}]", PodstawowaJednoskaName.Name);
+                            string aspole = string.Format(" as [{0}]", PodstawowaJednostkaName.Name);
                             // Pobieranie nazwy pola z profilu
-                            string Pole = $"[{PodstawowaJednoskaName.GetValue(MappingColumns.PodstawowaJednostka, null)}]";
+                            string Pole = $"[{PodstawowaJednostkaName.GetValue(MappingColumns.PodstawowaJednostka, null)}]";
 
                             // Sprawdzenie czy pole nie jest puste
                             if (!string.IsNullOrEmpty(
@@ -867,12 +863,11 @@ namespace velleNex.ViewModel
                 OperacjeNexo.iIleWczytano = 0;
                 logi = new List<string>();
 
-                BinClass cnv = new BinClass();
                 // This is the same object, not a copy. When no sheet has been read, the Rows
                 // access below fails and the outer catch shows the message.
                 var TablicaDanychRow = TablicaDanych;
                 ValueProgressBar = 0;
-                Visibility2 = Visibility.Visible;
+                WidocznoscPostepu = Visibility.Visible;
 
                 // Filtr dla wersji demo
                 int New_ileImp = TablicaDanychRow.Rows.Count > 5 ? Settings.Default.CzyDemo ? 5 : TablicaDanychRow.Rows.Count : TablicaDanychRow.Rows.Count;
@@ -890,7 +885,7 @@ namespace velleNex.ViewModel
                         // The status is set before the row is written. For example, the third of
                         // 12 rows shows "Wczytywanie 3 z 12".
                         StatusProgressBar = "Wczytywanie " + (ValueProgressBar + 1).ToString() + " z " + MaxProgressBar.ToString();
-                        OperacjeNexo.ZapiszKartoteke(TablicaDanychRow.Rows[i], Pomijaj, out log);
+                        OperacjeNexo.ZapiszKartoteke(TablicaDanychRow.Rows[i], Aktualizuj, out log);
                         ValueProgressBar = ValueProgressBar + 1;
                         // A row that throws adds no log entry.
                         logi.Add(log);

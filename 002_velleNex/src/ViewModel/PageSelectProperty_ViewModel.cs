@@ -27,9 +27,8 @@ namespace velleNex.ViewModel
         /// Static, so every instance shares one column list and the last file loaded wins.
         /// UstawMapowanie reads this shared copy, not the instance field.
         /// </summary>
-        private static List<string> _li;
+        private static List<string> _listaKolumn;
 
-        Telerik.Windows.Controls.RadWizard WP = null;
         Telerik.Windows.Controls.RadPropertyGrid RPG = null;
         /// <summary>
         /// Order matters. Loading the columns resets PropertyObject to an empty mapping, and
@@ -112,11 +111,11 @@ namespace velleNex.ViewModel
         {
             get
             {
-                return _li;
+                return _listaKolumn;
             }
             set
             {
-                _li = value;
+                _listaKolumn = value;
             }
         }
         /// <summary>

@@ -42,7 +42,7 @@ namespace velleNex.ViewModel
                 OnPropertyChanged("TabLista");
             }
         }
-        public Dictionary<string, PWObject> SlPW
+        public Dictionary<string, PWObject> SlownikPW
         {
             get
             {
@@ -109,7 +109,7 @@ namespace velleNex.ViewModel
         {
             try
             {
-                Dictionary<string, PWObject> cen = new Dictionary<string, PWObject>();
+                Dictionary<string, PWObject> pw = new Dictionary<string, PWObject>();
                 var v = rtc.ItemsSource;
                 if (v != null)
                 {
@@ -119,11 +119,11 @@ namespace velleNex.ViewModel
                         for (int i = 0; i < listTab.Count; i++)
                         {
                             RadPropertyGrid rpg = (RadPropertyGrid)listTab[i].Content;
-                            string cenn = (string)rpg.Tag;
-                            PWObject cenObj = (PWObject)rpg.Item;
-                            cen[cenn] = cenObj;
+                            string nazwaPola = (string)rpg.Tag;
+                            PWObject pwObj = (PWObject)rpg.Item;
+                            pw[nazwaPola] = pwObj;
                         }
-                        if (cen.Count > 0) _dic = cen;
+                        if (pw.Count > 0) _dic = pw;
                     }
                 }
             }

@@ -165,7 +165,7 @@ namespace velleNex.ViewModel
         /// </summary>
         private bool UsunProfil()
         {
-            bool a = false;
+            bool wynik = false;
             try
             {
                 int id_usera = Convert.ToInt32(Pomocne.Szyfrowanie.Deszyfrujv2(Properties.Settings.Default.sUser).Split(new char[] { '|' })[0]);
@@ -192,7 +192,7 @@ namespace velleNex.ViewModel
                     tempParam.Value = id_usera;
                     myCmd.Parameters.Add(tempParam);
                     myCmd.ExecuteNonQuery();
-                    a = true;
+                    wynik = true;
                 }
             }catch
             {
@@ -202,7 +202,7 @@ namespace velleNex.ViewModel
                 if (Properties.Settings.Default.sSqlConn.State == ConnectionState.Open)
                     Properties.Settings.Default.sSqlConn.Close();
             }
-            return a;
+            return wynik;
         }
         #region INotifyPropertyChanged
 

@@ -1,11 +1,8 @@
 using velleNex.ViewModel;
 using System;
-using System.Drawing.Printing;
-using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using InsERT;
 using Telerik.Windows.Controls.Data.PropertyGrid;
 using velleNex.Models;
 

@@ -48,7 +48,7 @@ namespace velleNex.Views
                 // unchanged. The dictionary is copied before DialogResult so the caller sees it
                 // once the dialog returns.
                 vm.btnZapisz_Click();
-                SlownikPW = vm.SlPW;
+                SlownikPW = vm.SlownikPW;
                 DialogResult = true;
                 this.Close();
             }
