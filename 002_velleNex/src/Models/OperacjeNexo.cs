@@ -73,15 +73,6 @@ namespace velleNex.Models
                 catch
                 {}
 
-                // Przejscie na podstawowy kod kreskowy
-                string PoKk = "";
-                try
-                {
-                    PoKk = Convert.ToString(dr["PodstawowyKodKreskowy"]);
-                }
-                catch
-                {}
-
                 string sWyszukujPo = "";
                 try
                 {
